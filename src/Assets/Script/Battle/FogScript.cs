@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class FogScript : MonoBehaviour
+{
+
+    public ParticleSystem ps;
+    void OnEnable()
+    {
+        ps.Play();
+    }
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class AniSpriteSeq
+{
+	public string sequencePrefix;
+
+	public List<string> sequence = new List<string>();
+
+	public bool isPingpong;
+
+	public void BuildSequence(UIAtlas _mSprite, string namePrefix, bool _isPingPong)
+	{
+		sequence.Clear();
+		sequencePrefix = namePrefix;
+		isPingpong = _isPingPong;
+		if (_mSprite != null)
+		{
+			List<UIAtlas.Sprite> list = _mSprite.spriteList;
+			int i = 0;
+			int count = list.Count;
+			while (i < count)
+			{
+				UIAtlas.Sprite spriteData = list[i];
+				if (string.IsNullOrEmpty(sequencePrefix) || spriteData.name.StartsWith(sequencePrefix))
+				{
+					sequence.Add(spriteData.name);
+				}
+				i++;
+			}
+			sequence.Sort();
+		}
+		if (isPingpong && sequence.Count > 2)
+		{
+			for (int j = sequence.Count - 1; j > 0; j--)
+			{
+				sequence.Add(sequence[j]);
+			}
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Heros
+{
+	public string heroName;
+
+	public bool isAvailable;
+
+	public int maxLevel;
+}

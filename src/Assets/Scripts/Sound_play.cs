@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SoundPlay
+{
+	public static void Play(AudioClip _clip)
+	{
+		NGUITools.PlaySound(_clip);
+	}
+}
