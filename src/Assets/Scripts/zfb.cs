@@ -8,6 +8,8 @@ public class ZFB : MonoBehaviour
 
 	public StoreFunction sf;
 
+	public string shopURL = "http://game.shop-service.example/";
+
 	public static string userName;
 
 	private float qureyTime = -1f;
@@ -38,7 +40,7 @@ public class ZFB : MonoBehaviour
 	public void Alipay(string number)
 	{
 		string parameter = "GID=1&UID=" + userName + "&IID=" + number;
-		OpenWebBrowser("http://game.shop-service.example/service/webservice.php?" + parameter);
+		OpenWebBrowser(shopURL + "service/webservice.php?" + parameter);
 		PlayerPrefs.SetString("B", "Y");
 		PlayerPrefs.SetString("D", DateTime.Today.ToString());
 	}
@@ -70,7 +72,7 @@ public class ZFB : MonoBehaviour
 		int counter = 0;
 		while (counter < 4)
 		{
-			www = new WWW("http://game.shop-service.example/CheckOrder.php?" + param);
+			www = new WWW(shopURL + "CheckOrder.php?" + param);
 			yield return www;
 
 		    data = www.text;
