@@ -37,34 +37,6 @@ public class WPReadCharacterData {
 	//name: "tank" | "fs" | "ms"，按等级排序
 	public List<CharacterData> ReadCharacterAsset (string name) {
 		List<CharacterData> result = new List<CharacterData>();
-		List<int> levels = new List<int>();
-		foreach (CharacterData c in ReadCharacters()) {
-			int level = GetLevel(c.characterName, name);
-			if (level > 0) {
-				InsertByLevel(result, levels, c, level);
-			}
-		}
-		return result;
-	}
-
-	//等级100以下为普通boss，101以上为大boss
-	public void SetNormalBossAndBigBoss (ref List<CharacterData> normal, ref List<CharacterData> big, string name) {
-		normal = new List<CharacterData>();
-		big = new List<CharacterData>();
-		List<int> normalLevels = new List<int>();
-		List<int> bigLevels = new List<int>();
-		foreach (CharacterData c in ReadCharacters()) {
-			int level = GetLevel(c.characterName, name);
-			if (level > 0 && level < 100) {
-				InsertByLevel(normal, normalLevels, c, level);
-			} else if (level > 100) {
-				InsertByLevel(big, bigLevels, c, level);
-			}
-		}
-	}
-
-	private List<CharacterData> ReadCharacters () {
-		List<CharacterData> characters = new List<CharacterData>();
 		foreach (XmlElement e in ReadRecords("character")) {
 			CharacterData c = new CharacterData();
 			c.characterName = e.GetAttribute("characterName");
@@ -72,77 +44,52 @@ public class WPReadCharacterData {
 			c.element.attackRange = GetFloat(e, "attackRange");
 			c.element.blood = GetFloat(e, "blood");
 			c.element.critate = GetFloat(e, "critate");
-			c.element.isSingleAttack = GetBool(e, "isSingleAttack");
+			c.element.isSingleAttack = bool.Parse(e.GetAttribute("isSingleAttack"));
 			c.element.missrate = GetFloat(e, "missrate");
 			c.element.skillCDtime = GetFloat(e, "skillCDtime");
 			c.element.skillDamage = GetFloat(e, "skillDamage");
 			c.element.skillRange = GetFloat(e, "skillRange");
 			c.element.strength = GetFloat(e, "strength");
-			characters.Add(c);
+			if (GetLevel(c, name) > 0) {
+				result.Add(c);
+			}
 		}
-		return characters;
+		result.Sort((a, b) => GetLevel(a, name) - GetLevel(b, name));
+		return result;
+	}
+
+	//等级100以下为普通boss，101以上为大boss
+	public void SetNormalBossAndBigBoss (ref List<CharacterData> normal, ref List<CharacterData> big, string name) {
+		List<CharacterData> all = ReadCharacterAsset(name);
+		normal = all.FindAll(c => GetLevel(c, name) < 100);
+		big = all.FindAll(c => GetLevel(c, name) > 100);
 	}
 
 	//文件的每个子元素为一条记录
-	private List<XmlElement> ReadRecords (string assetName) {
-		List<XmlElement> records = new List<XmlElement>();
-		TextAsset asset = (TextAsset)Resources.Load(assetName, typeof(TextAsset));
-		if (asset == null) {
-			Debug.Log("error data file " + assetName + " not found!!!");
-			return records;
-		}
+	private XmlNodeList ReadRecords (string assetName) {
 		XmlDocument doc = new XmlDocument();
-		doc.LoadXml(asset.text);
-		foreach (XmlNode node in doc.DocumentElement.ChildNodes) {
-			if (node is XmlElement) {
-				records.Add((XmlElement)node);
-			}
-		}
-		return records;
+		doc.LoadXml(((TextAsset)Resources.Load(assetName, typeof(TextAsset))).text);
+		return doc.DocumentElement.SelectNodes("*");
 	}
 
 	//"tank3" -> 3, 名字不符返回0
-	private int GetLevel (string characterName, string name) {
-		if (characterName == null || !characterName.StartsWith(name) || characterName.Length == name.Length) {
-			return 0;
-		}
+	private int GetLevel (CharacterData c, string name) {
 		int level;
-		if (int.TryParse(characterName.Substring(name.Length), NumberStyles.None, CultureInfo.InvariantCulture, out level)) {
-			return level;
-		}
-		return 0;
-	}
-
-	private void InsertByLevel (List<CharacterData> list, List<int> levels, CharacterData c, int level) {
-		int i = 0;
-		while (i < levels.Count && levels[i] <= level) {
-			i++;
-		}
-		list.Insert(i, c);
-		levels.Insert(i, level);
+		return c.characterName.StartsWith(name) && int.TryParse(c.characterName.Substring(name.Length), out level) ? level : 0;
 	}
 
 	private int GetInt (XmlElement e, string attribute) {
-		string s = e.GetAttribute(attribute).Trim();
-		return s.Length == 0 ? 0 : int.Parse(s, CultureInfo.InvariantCulture);
+		return int.Parse(e.GetAttribute(attribute), CultureInfo.InvariantCulture);
 	}
 
 	private float GetFloat (XmlElement e, string attribute) {
-		string s = e.GetAttribute(attribute).Trim();
-		return s.Length == 0 ? 0 : float.Parse(s, CultureInfo.InvariantCulture);
-	}
-
-	private bool GetBool (XmlElement e, string attribute) {
-		string s = e.GetAttribute(attribute).Trim().ToLowerInvariant();
-		return s == "true" || s == "1";
+		return float.Parse(e.GetAttribute(attribute), CultureInfo.InvariantCulture);
 	}
 
 	private List<int> GetIntList (XmlElement e, string attribute) {
 		List<int> list = new List<int>();
 		foreach (string s in e.GetAttribute(attribute).Split(',')) {
-			if (s.Trim().Length > 0) {
-				list.Add(int.Parse(s.Trim(), CultureInfo.InvariantCulture));
-			}
+			list.Add(int.Parse(s, CultureInfo.InvariantCulture));
 		}
 		return list;
 	}

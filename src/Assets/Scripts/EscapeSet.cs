@@ -8,38 +8,17 @@ public class EscapeSet : MonoBehaviour
 
 	public string method;
 
-	private bool skipThisKey;
-
+	//当前面板的返回键
 	public void SetMethod()
 	{
 		current = this;
-		//被返回键切换过来的面板，不响应同一次按键
-		skipThisKey = Input.GetKeyDown(KeyCode.Escape);
 	}
 
 	private void Update()
 	{
-		if (!Input.GetKeyDown(KeyCode.Escape))
-		{
-			skipThisKey = false;
-			return;
-		}
-		if (current != this)
-		{
-			return;
-		}
-		if (skipThisKey)
-		{
-			skipThisKey = false;
-			return;
-		}
-		if (target != null)
+		if (current == this && Input.GetKeyDown(KeyCode.Escape))
 		{
 			target.SendMessage(method);
-		}
-		else
-		{
-			SendMessage(method);
 		}
 	}
 }

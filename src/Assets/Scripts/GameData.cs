@@ -34,7 +34,7 @@ public class GameData : MonoBehaviour {
 	public int _forestGiftLag = 12;
 	public int _forestGiftCounts = 900;
 
-	public static bool isNetConnected = CheckNetConnected();
+	public static bool isNetConnected = System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable();
 
 	public event EventHandler MangoChanged;
 
@@ -77,18 +77,6 @@ public class GameData : MonoBehaviour {
 	public static System.DateTime currentTime()
 	{
 		return System.DateTime.Now;
-	}
-
-	static bool CheckNetConnected()
-	{
-		try
-		{
-			return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable();
-		}
-		catch (System.Exception)
-		{
-			return false;
-		}
 	}
 
 	#region 音效与音乐开关

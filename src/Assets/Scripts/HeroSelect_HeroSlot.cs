@@ -77,7 +77,7 @@ public class HeroSelect_HeroSlot : MonoBehaviour {
 			}
 			foreach(HeroSelect_HeroStoreSlot _storeSlot in heroStoreSlot)
 			{
-				if(_storeSlot != null && _storeSlot.inEditSetSlotHero == _storeHero)
+				if(_storeSlot.inEditSetSlotHero == _storeHero)
 				{
 					_storeSlot.CallBackHero();
 					break;

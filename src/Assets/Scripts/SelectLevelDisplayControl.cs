@@ -9,7 +9,7 @@ public class SelectLevelDisplayControl : MonoBehaviour {
 
 	void OnEnable()
 	{
-		if(showUnlockNumber > 0 && showUnlockNumber < levels.Length)
+		if(showUnlockNumber > 0)
 		{
 			levels[showUnlockNumber].ShowUnlockEffect();
 		}

@@ -16,29 +16,10 @@ public class SwitchMessageState : MonoBehaviour
 
 	private bool isSecond;
 
-	private void refreshState()
-	{
-		if (Spr == null)
-		{
-			Spr = GetComponent<UISprite>();
-		}
-		if (Spr == null)
-		{
-			return;
-		}
-		if (isSecond)
-		{
-			Spr.spriteName = secondSprName;
-		}
-		else
-		{
-			Spr.spriteName = firstSprName;
-		}
-	}
-
 	private void Start()
 	{
-		refreshState();
+		Spr = GetComponent<UISprite>();
+		Spr.spriteName = firstSprName;
 	}
 
 	private void OnClick()
@@ -46,12 +27,13 @@ public class SwitchMessageState : MonoBehaviour
 		if (isSecond)
 		{
 			target.SendMessage(secondMessage);
+			Spr.spriteName = firstSprName;
 		}
 		else
 		{
 			target.SendMessage(firstMessage);
+			Spr.spriteName = secondSprName;
 		}
 		isSecond = !isSecond;
-		refreshState();
 	}
 }

@@ -8,14 +8,8 @@ public class UIPanelBotton : MonoBehaviour
 
 	public void SwitchPanel()
 	{
-		if (uipb_HidePanel != null)
-		{
-			uipb_HidePanel.HidePanel();
-		}
-		if (uipb_ShowPanel != null)
-		{
-			uipb_ShowPanel.ShowPanel();
-		}
+		uipb_HidePanel.HidePanel();
+		uipb_ShowPanel.ShowPanel();
 	}
 
 	public void SwithcPanelLaterShowPanel(string method)

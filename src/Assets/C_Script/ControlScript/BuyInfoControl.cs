@@ -22,17 +22,10 @@ public class BuyInfoControl : MonoBehaviour {
 	//确认按钮
 	private void AcceptBuyInfo()
 	{
-		if(receiver != null && !string.IsNullOrEmpty(acceptMethod)){
-			receiver.SendMessage(acceptMethod);
-		}
+		receiver.SendMessage(acceptMethod);
 	}
 
 	//取消按钮
-	private void CancelBuyInfo()
-	{
-		HideBuyInfo();
-	}
-
 	public void HideBuyInfo()
 	{
 		gameObject.SetActive(false);
