@@ -92,6 +92,7 @@ public static class GameScene
 		mem.MenuPics = new[] { menuPic };
 		Fill(battlePic);
 		Fill(menuPic);
+		menuPic.UsedPic();		// the menu's material holds its texture at start, as its asset did
 		Fill(screenInfo);
 		Fill(buyInfo.GetComponent<BuyInfoControl>());
 		infoBoard.SetActive(false);
@@ -392,7 +393,9 @@ public static class GameScene
 			touchBoard.StatusCover[i] = Obj("Cover" + i, touchBoard.gameObject).transform;
 			touchBoard.StatusAttack[i] = Obj("Attack" + i, touchBoard.gameObject).transform;
 		}
-		BoxCollider(touchBoard.gameObject, Host.UILayer, new Vector3(700, 1, 1));
+		// the board: columns 1-6 (stone-men enter on column 0), centred on row 2; NewStageChanged sizes it to the path rows
+		BoxCollider(touchBoard.gameObject, Host.UILayer, new Vector3(600, 1, 1));
+		touchBoard.transform.localPosition = new Vector3(20, -49, 0);
 		touchBoard.StatusRangePanelAlpha = Add<TweenAlpha>(touchBoard.StatusRangePanelObj = Obj("RangePanel", touchBoard.gameObject));
 		Fill(touchBoard);
 		string[] slotNames = { "FighterSlot", "MageSlot", "PriestSlot" };

@@ -96,9 +96,22 @@ public static class Host
 	static void Touch(GameObject go, int col, int row, int toCol, int toRow)
 	{
 		UICamera.currentTouch.pos = CellOnScreen(col, row);
+		if (!UnderTouch(go, UICamera.currentTouch.pos))
+		{
+			Console.WriteLine("touch: nothing to touch there");
+			return;
+		}
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		UICamera.currentTouch.pos = CellOnScreen(toCol, toRow);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+	}
+
+	// NGUI's raycast reaches an object only where its collider is on the screen (the board covers the path rows)
+	static bool UnderTouch(GameObject go, Vector2 screen)
+	{
+		Collider c = go.collider;
+		Vector3 p = new Vector3(screen.x - Screen.width / 2f, screen.y - Screen.height / 2f, 0) * GameObject.Find("UI").transform.localScale.x;
+		return c != null && c.enabled && p.x >= c.bounds.min.x && p.x <= c.bounds.max.x && p.y >= c.bounds.min.y && p.y <= c.bounds.max.y;
 	}
 
 	static Vector2 CellOnScreen(int col, int row)

@@ -10,7 +10,9 @@ public static class Program
 		Console.OutputEncoding = System.Text.Encoding.UTF8;
 		UILabel.echo = true;
 		Host.Setup(args.Length > 0 ? args[0] : "mangohero.prefs");
-		PlayerLoop.Run(1);
+		// loading and the title's coming in take their time, as on the phone: the map reads the
+		// open big levels from the save only after the first second (IsLocked.OnEnable)
+		PlayerLoop.Run(2);
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -23,5 +24,43 @@ public class ProfileTests
 		Assert.Equal(7, prefer.GetAvailableLevels("grassland"));
 		Assert.True(prefer.GetHeroAvailable("fighter"));
 		Assert.False(prefer.GetHeroAvailable("rabbi"));
+	}
+	// A new profile's other values, and what StoreAll and RefreshAll carry from one profile to the next
+	[Fact]
+	public void StoreAllAndRefreshAllCarryEveryPartOfTheProfile()
+	{
+		Game.Start();
+		MangoHeroPreference prefer = Game.Data.mangoHeroPrefer;
+		Assert.Equal(0, prefer.mango);
+		Assert.Equal(2, prefer.availablePropSlot);
+		Assert.False(prefer.GetPropsIsAvailable("bellow"));
+		Assert.InRange((prefer.GetNextLevelGiftTime("forest") - DateTime.Now).TotalHours, 11.9, 12);
+		prefer.mango = 77;
+		prefer.availablePropSlot = 3;
+		prefer.SetPropsIsAvailable("snow", true);
+		prefer.SetPropsCounts("snow", 4);
+		prefer.SetLevelIsAvailable("forest", true);
+		prefer.SetAvailableLevels("forest", 41);
+		DateTime gift = new DateTime(2030, 1, 2, 3, 4, 5);
+		prefer.SetLevelGiftTime("glacier", gift.ToString());
+		prefer.SetHeroAvailable("rabbi", true);
+		prefer.SetHeroMaxLevel("rabbi", 5);
+		prefer.StoreAll();
+
+		MangoHeroPreference read = new MangoHeroPreference();
+		Assert.False(read.isFirstRun());
+		read.RefreshAll();
+		Assert.Equal(77, read.mango);
+		Assert.Equal(2, read.availableHeroSlot);
+		Assert.Equal(3, read.availablePropSlot);
+		Assert.True(read.GetPropsIsAvailable("snow"));
+		Assert.Equal(4, read.GetPropsCounts("snow"));
+		Assert.False(read.GetPropsIsAvailable("lighting"));
+		Assert.True(read.GetLevelIsAvailable("forest"));
+		Assert.Equal(3, read.GetLevelStars("forest"));
+		Assert.Equal(gift, read.GetNextLevelGiftTime("glacier"));
+		Assert.True(read.GetHeroAvailable("rabbi"));
+		Assert.Equal(5, read.GetHeroMaxLevel("rabbi"));
+		Assert.False(read.GetHeroAvailable("blackcoat"));
 	}
 }

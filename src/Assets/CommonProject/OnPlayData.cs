@@ -1681,7 +1681,7 @@ public class OnPlayData : MonoBehaviour {
 				secretPosType = PosArray.PosType.BLACKCOAT;
 				break;
 		}
-		ran = Random.Range(1, 9);
+		ran = Random.Range(1, 7);
 		int a = 0;
 		int b = 0;
 		switch (currentStageData.pathNum) {

@@ -37,13 +37,13 @@ public class PosArray
 
 	public Vector2 ConverScreenToArrayPos(Vector2 _pos)
 	{
-		Vector2 arrayPos = new Vector2(Mathf.Clamp(Mathf.FloorToInt((_pos.x - OffsetX) / GridWidth), 0, 6), Mathf.Clamp(Mathf.FloorToInt((_pos.y - OffSetY) / GridHeight), 0, 5));
+		Vector2 arrayPos = new Vector2(Mathf.Clamp(Mathf.FloorToInt((_pos.x - OffsetX) / GridWidth), 0, 6), Mathf.Clamp(Mathf.FloorToInt((_pos.y - OffSetY) / GridHeight), 0, 4));
 		return arrayPos;
 	}
 
 	public Vector2 ConvertLocalPosToArrayPos(Vector2 _pos)
 	{
-		Vector2 arrayPos = new Vector2(Mathf.Clamp(Mathf.FloorToInt((_pos.x + 313f) / 100f), 0, 6), Mathf.Clamp(Mathf.FloorToInt((_pos.y + 227f) / 90f), 0, 5));
+		Vector2 arrayPos = new Vector2(Mathf.Clamp(Mathf.FloorToInt((_pos.x + 313f) / 100f), 0, 6), Mathf.Clamp(Mathf.FloorToInt((_pos.y + 227f) / 90f), 0, 4));
 		return arrayPos;
 	}
 

@@ -87,7 +87,7 @@ public class PropSelect_Store : MonoBehaviour
             PropSelect_Slot findSlot = FindBlankPropSlot(_thisStoreSlotName);
             if (findSlot != null)
             {
-                findSlot.UseThisSlot(_thisStoreSlot, _thisPropCount);
+                findSlot.UseThisSlot(_thisStoreSlot, usedGameData.mangoHeroPrefer.GetPropsCounts(_thisStoreSlotName));
                 _thisSpriteState = SlotState.GREY;
             }
             SelectThis();

@@ -562,7 +562,7 @@ public class BuyControl : MonoBehaviour {
 				lightingStoreSlot.RefreshSprite(false);
 				PropSlotRefresh(PropSelect_Slot.PropSlotState.LIGHTING);
 			}
-			else if(summaryPropPanel.gameObject.activeSelf == true)
+			else if(summaryPropPanel.gameObject.activeInHierarchy == true)
 			{
 				summaryPropPanel.RefreshPropCount();
 			}
