@@ -118,7 +118,6 @@ public static class GameScene
 		BackButton(settings, title);
 
 		// --- map
-		Label("MangoCount", map.gameObject, "");
 		Fill(Add<ShowMangoCount>(map.gameObject));
 		IsLocked[] levels = new IsLocked[3];
 		string[] levelNames = { "grassland", "glacier", "forest" };
@@ -202,7 +201,6 @@ public static class GameScene
 		BackButton(stages, map);
 
 		// --- team set-up
-		Label("MangoCount", team.gameObject, "");
 		Fill(Add<ShowMangoCount>(team.gameObject));
 		HeroSelect_HeroStoreSlot[] heroStore = new HeroSelect_HeroStoreSlot[3];
 		HeroSelect_HeroSlot[] heroSlots = new HeroSelect_HeroSlot[3];
@@ -298,7 +296,6 @@ public static class GameScene
 		zfb.shopURL = web;
 		zfb.CreateWebBrowser = (w, h, url) => Console.WriteLine("platform: open web browser " + w + "x" + h + " " + url);
 		Fill(zfb);
-		Label("MangoCount", store.gameObject, "");
 		Fill(Add<ShowMangoCount>(store.gameObject));
 		GameObject storeBack = BackButton(store, map);
 		foreach (StroePanelControl c in All<StroePanelControl>(ui))
@@ -310,6 +307,12 @@ public static class GameScene
 		BuildBattle(battle, field, map);
 		Fill(levelDisplay);
 
+		foreach (RandomInCricle r in All<RandomInCricle>(ui))
+		{
+			r.radius = 20;
+			r.rate = 0.1f;
+			r.durun = 0.5f;
+		}
 		foreach (UISprite s in All<UISprite>(ui).Concat(All<UISprite>(prefabs)))
 		{
 			if (s.atlas == null)

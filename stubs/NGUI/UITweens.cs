@@ -20,10 +20,8 @@ public abstract class UITweener : MonoBehaviour
 	float mLastRealTime = -1f;
 
 	/// <summary>Where the tween is, 0 (from) to 1 (to), before easing.</summary>
-	public float tweenFactor { get { return mFactor; } }
 
 	/// <summary>True when it plays from towards to.</summary>
-	public bool isForward { get { return mForward; } }
 
 	/// <summary>Sets the direction and lets it run from where it is.</summary>
 	public void Play(bool forward)

@@ -121,11 +121,4 @@ public class UIAtlas : MonoBehaviour
 	}
 
 	public List<Sprite> spriteList = new List<Sprite>();
-
-	/// <summary>The sprite of that name, or null.</summary>
-	public Sprite GetSprite(string name)
-	{
-		foreach (Sprite s in spriteList) if (s != null && s.name == name) return s;
-		return null;
-	}
 }

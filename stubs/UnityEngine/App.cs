@@ -138,7 +138,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetString(string key, string value) { values[key] = value ?? ""; }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 
 		public static void Save()
@@ -183,11 +182,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message, Object context) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine(message); }
-		public static void LogError(object message, Object context) { Console.WriteLine(message); }
 	}
 
 	public static class SystemInfo
@@ -267,10 +262,6 @@ namespace UnityEngine
 		{
 			Console.WriteLine(Describe() + ".Call(" + Join(methodName, args) + ")");
 			return default(T);
-		}
-		public void CallStatic(string methodName, params object[] args)
-		{
-			Console.WriteLine(Describe() + ".CallStatic(" + Join(methodName, args) + ")");
 		}
 		public T GetStatic<T>(string fieldName)
 		{

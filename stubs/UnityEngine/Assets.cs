@@ -17,20 +17,17 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool mute;
 
 		public bool isPlaying { get { return playing; } }
 		public void Play() { playing = clip != null; }
 		public void Stop() { playing = false; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
 		internal override void CopyState(Component from, Func<object, object> remap)
 		{
 			base.CopyState(from, remap);
 			var o = (AudioSource)from;
-			clip = o.clip; loop = o.loop; volume = o.volume; pitch = o.pitch; mute = o.mute;
+			clip = o.clip; loop = o.loop; volume = o.volume; mute = o.mute;
 		}
 	}
 

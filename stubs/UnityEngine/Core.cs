@@ -177,7 +177,6 @@ namespace UnityEngine
 				Console.WriteLine("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
 
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
@@ -203,11 +202,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
@@ -240,7 +234,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
-		public bool CompareTag(string t) { return owner.tag == t; }
 
 		public Collider collider { get { return owner.collider; } }
 		public Animation animation { get { return owner.animation; } }
@@ -289,7 +282,6 @@ namespace UnityEngine
 			}
 			return PlayerLoop.StartCoroutine(this, routine);
 		}
-		public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -340,8 +332,6 @@ namespace UnityEngine
 			return false;
 		}
 
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 		public Transform Find(string path)
 		{
@@ -355,12 +345,9 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
 
 		public void Rotate(Vector3 eulerAngles) { localEulerAngles += eulerAngles; }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Translate(Vector3 translation) { position += translation; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 	}
 
 	// Awake / OnEnable / OnDisable bookkeeping, run whenever a hierarchy's state may have changed

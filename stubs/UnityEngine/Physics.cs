@@ -7,12 +7,10 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		internal override void CopyState(Component from, Func<object, object> remap)
 		{
 			enabled = ((Collider)from).enabled;
-			isTrigger = ((Collider)from).isTrigger;
 		}
 	}
 
@@ -50,7 +48,6 @@ namespace UnityEngine
 			for (int i = 0; i < 32; i++) if (names[i] != null && names[i] == layerName) return i;
 			return -1;
 		}
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? names[layer] ?? "" : ""; }
 		public static void SetLayerName(int layer, string name) { names[layer] = name; }
 		internal static void ClearNames() { Array.Clear(names, 0, names.Length); }
 	}

@@ -81,7 +81,7 @@ public class MenuTests
 		// the won battle's mango box sends this when it is opened
 		GameObject.Find("UI/Battle").SendMessage("LevelEndDelay");
 		Assert.True(Shown("UI/Map"));
-		Game.Do("wait 0.2");
+		Game.Do("wait 0.7");
 		Assert.True(Shown("UI/Map/Glacier/unlockEffect"));
 		Assert.True(Game.Data.mangoHeroPrefer.GetLevelIsAvailable("glacier"));
 		Assert.Equal(1, PlayerPrefs.GetInt("levelglacierIsAvailable"));
