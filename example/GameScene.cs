@@ -640,7 +640,7 @@ public static class GameScene
 		barrier.thisPool = pool;
 		barrier.barrierIndex = index;
 		barrier.aniSprite = Add<UISpriteAnimationExtend>(Obj("Sprite", g));
-		barrier.aniSprite.namePrefix = index == 2 ? "level_spring_1_normal_" : "";
+		barrier.aniSprite.namePrefix = index == 2 ? "level_spring_1_normal_" : "level_barrier" + index + "_";
 		Fill(barrier);
 		barrier.addEffect.SetActive(false);
 		return g;
@@ -841,6 +841,10 @@ public static class GameScene
 		Frames("effect_icebroken_", 3);
 		Frames("level_spring_1_normal_", 4);
 		Frames("level_spring_1_jump_", 5);
+		for (int index = 1; index <= 4; index++)
+		{
+			Frames("level_barrier" + index + "_", 1);
+		}
 	}
 
 	static void Frames(string prefix, int count)
