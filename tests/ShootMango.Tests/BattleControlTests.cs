@@ -28,7 +28,7 @@ public class BattleControlTests
 		Assert.Equal("1/3", Game.Text("UI/Battle/Hud/Wave"));
 		Assert.Equal("10", Game.Text("UI/Battle/Hud/Mango"));
 		Assert.Empty(GameObject.FindGameObjectsWithTag("fighter"));
-		Assert.Equal(1, Battle.StoneMen().Length);
+		Assert.Single(Battle.StoneMen());
 		Game.Do("tap UI/Battle/Pause", "tap UI/Battle/PausePanel/Menu", "wait 1");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Null(GameObject.Find("UI/Battle"));
