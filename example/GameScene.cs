@@ -35,7 +35,7 @@ public static class GameScene
 		Add<TalkingDataAnylizse>(managers);
 		Add<ServerTime>(managers).timeURL = web + "time.asp";
 		ManagerMem mem = Add<ManagerMem>(managers);
-		PicLoad picLoad = Add<PicLoad>(managers);
+		Add<PicLoad>(managers);
 
 		GameObject infoBoard = Obj("InfoBoard", ui);
 		ScreenInfoBoard screenInfo = Add<ScreenInfoBoard>(infoBoard);
