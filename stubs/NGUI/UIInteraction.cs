@@ -37,9 +37,6 @@ public class UISpriteAnimation : MonoBehaviour
 	/// <summary>True while it steps: it has frames and has not stopped at the end.</summary>
 	public bool isPlaying { get { Rebuild(); return mActive && mFrames.Count > 0; } }
 
-	/// <summary>The frames' sprite names.</summary>
-	public IList<string> frames { get { Rebuild(); return mFrames.AsReadOnly(); } }
-
 	/// <summary>Plays again from the first frame.</summary>
 	public void Reset()
 	{

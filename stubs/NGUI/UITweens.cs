@@ -19,10 +19,6 @@ public abstract class UITweener : MonoBehaviour
 	bool mForward = true;
 	float mLastRealTime = -1f;
 
-	/// <summary>Where the tween is, 0 (from) to 1 (to), before easing.</summary>
-
-	/// <summary>True when it plays from towards to.</summary>
-
 	/// <summary>Sets the direction and lets it run from where it is.</summary>
 	public void Play(bool forward)
 	{
