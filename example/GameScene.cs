@@ -161,6 +161,7 @@ public static class GameScene
 		background.value3background = "select_level_bg3";
 		background.posObj = Obj("Slider", map.gameObject).transform;
 		Fill(background);
+		Share(map.gameObject, "SendToWeixinBigLevel");		// where winning a big level's stage 20 returns
 		StoreButton(map, store);
 		BackButton(map, title);
 
@@ -427,6 +428,7 @@ public static class GameScene
 			s._slotAvaliableSpriteName = s._avaliableSN[0];
 			s._slotUnvaliableSpriteName = s._unvaliableSN[0];
 			s._slotSelectedSpriteName = s._selectSN[0];
+			s._showHeroSprite = Add<UISprite>(slot);		// the slot's own sprite: OnEnable hides the slot of a hero not in the team
 			Fill(s);
 		}
 		onPlay.props = new PropFunction[3];
@@ -462,10 +464,7 @@ public static class GameScene
 		Button(summary.nextStageButton, b, "GoNextStage");
 		Button(Obj("Again", s1), b, "PlayAgain");
 		Button(Obj("Menu", s1), b, "ReturnMenu");
-		ShareToWeixin share = Add<ShareToWeixin>(Button(Obj("Share", s1), null, "SendToWeixinSmallLevel"));
-		share.ddd = new Texture2D(64, 64);
-		share.SendImageMessage = (t, d, url, png) => Console.WriteLine("platform: WeChat SendImageMessage " + t + " | " + d + " | " + url + " | PNG " + png.Length + " bytes");
-		Fill(share);
+		Share(s1, "SendToWeixinSmallLevel");
 		SummaryPropPanel recommend = Shared<SummaryPropPanel>();
 		recommend.buttonMessage = Button(Obj("Button", recommend.gameObject), managers, "").GetComponent<UIButtonMessage>();
 		Fill(recommend);
@@ -716,6 +715,15 @@ public static class GameScene
 		control.backUipanel = panel;
 		control.switchButton = button.GetComponent<UIPanelBotton>();
 		Button(button, store.gameObject, "ResetTween");
+	}
+
+	// A WeChat share button: the platform's SendImageMessage prints what it is given
+	static void Share(GameObject parent, string method)
+	{
+		ShareToWeixin share = Add<ShareToWeixin>(Button(Obj("Share", parent), null, method));
+		share.ddd = new Texture2D(64, 64);
+		share.SendImageMessage = (t, d, url, png) => Console.WriteLine("platform: WeChat SendImageMessage " + t + " | " + d + " | " + url + " | PNG " + png.Length + " bytes");
+		Fill(share);
 	}
 
 	static GameObject Toggle(string name, GameObject battle, string first, string second)

@@ -55,6 +55,24 @@ public static class Host
 			case "key":
 				Input.FeedKey(KeyCode.Escape);
 				break;
+			case "swipe":		// NGUI's draggable panel moves the map's content with the finger
+				GameObject slider = Showing("UI/Map/Slider", w[0]);
+				if (slider != null)
+				{
+					slider.transform.localPosition += new Vector3(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture), 0, 0);
+				}
+				break;
+			case "alipay":		// the platform's pay page calls this on a pack number
+				GameObject store = Showing("UI/Store", w[0]);
+				if (store != null)
+				{
+					store.GetComponent<ZFB>().Alipay(w[1]);
+				}
+				break;
+			case "away":		// the app leaves the foreground and comes back
+				PlayerLoop.ApplicationPause(true);
+				PlayerLoop.ApplicationPause(false);
+				break;
 			case "tap":
 				Tap(line.Trim().Substring(3).Trim());
 				break;
@@ -71,7 +89,7 @@ public static class Host
 				Touch(hero, int.Parse(w[1]), int.Parse(w[2]), int.Parse(w[3]), int.Parse(w[4]));
 				break;
 			default:
-				Console.WriteLine("commands: tap PATH | touch COL ROW | drag COL ROW COL ROW | wait SECONDS | key escape | quit");
+				Console.WriteLine("commands: tap PATH | touch COL ROW | drag COL ROW COL ROW | swipe DX | alipay PACK | away | wait SECONDS | key escape | quit");
 				return true;
 		}
 		PlayerLoop.Run(0);
@@ -82,7 +100,7 @@ public static class Host
 	static void Tap(string path)
 	{
 		GameObject go = GameObject.Find(path);
-		if (go == null || go.collider == null || !go.collider.enabled)
+		if (go == null || go.collider == null || !go.collider.enabled || Covered(go))
 		{
 			Console.WriteLine("tap: nothing to tap at " + path);
 			return;
@@ -111,7 +129,25 @@ public static class Host
 	{
 		Collider c = go.collider;
 		Vector3 p = new Vector3(screen.x - Screen.width / 2f, screen.y - Screen.height / 2f, 0) * GameObject.Find("UI").transform.localScale.x;
-		return c != null && c.enabled && p.x >= c.bounds.min.x && p.x <= c.bounds.max.x && p.y >= c.bounds.min.y && p.y <= c.bounds.max.y;
+		return c != null && c.enabled && !Covered(go) && p.x >= c.bounds.min.x && p.x <= c.bounds.max.x && p.y >= c.bounds.min.y && p.y <= c.bounds.max.y;
+	}
+
+	// NGUI touches only the front-most collider: the pause panel's, while on, covers the battle but for its own buttons
+	static bool Covered(GameObject go)
+	{
+		GameObject cover = GameObject.Find("UI/Battle/PausePanel");
+		return cover != null && cover.collider.enabled && go.transform.parent != cover.transform;
+	}
+
+	// The object at a path, or null with a note when it is not showing
+	static GameObject Showing(string path, string command)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null)
+		{
+			Console.WriteLine(command + ": " + path + " is not showing");
+		}
+		return go;
 	}
 
 	static Vector2 CellOnScreen(int col, int row)

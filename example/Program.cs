@@ -25,5 +25,6 @@ public static class Program
 				break;
 			}
 		}
+		Application.Quit();		// as Unity quits: the scene's objects are destroyed
 	}
 }

@@ -66,7 +66,10 @@ public static class LocalWebServices
 				if (path == "/time.asp")
 					body = TimeBody(DateTime.Now);
 				else if (path == "/CheckOrder.php")
+				{
 					body = "-1";
+					Console.WriteLine("order server: " + target + " -> -1 (nothing is paid)");
+				}
 				else if (path == "/service/webservice.php")
 				{
 					type = "text/html; charset=utf-8";

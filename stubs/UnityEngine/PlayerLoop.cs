@@ -90,6 +90,13 @@ namespace UnityEngine
 			routines.RemoveAll(r => r.dead);
 		}
 
+		// the app leaves the foreground (true) or comes back (false): every active script hears it
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (MonoBehaviour b in behaviours.ToArray())
+				if (!b.destroyed && b.enableCalled) Messages.Send(b, "OnApplicationPause", paused);
+		}
+
 		// ---- Invoke ----
 		internal static void AddInvoke(MonoBehaviour target, string method, float delay, float rate)
 		{

@@ -13,8 +13,9 @@ public class BattleControlTests
 	{
 		Battle.Profile(2);
 		Game.Fight(1);
-		Game.Do("touch 2 2", "tap UI/Battle/Pause", "wait 20");
+		Game.Do("touch 2 2", "tap UI/Battle/Pause", "touch 4 2", "tap UI/Battle/Speed", "wait 20");
 		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal("5", Game.Text("UI/Battle/Hud/Mango"));
 		Assert.Equal("1/3", Game.Text("UI/Battle/Hud/Wave"));
 		Game.Do("tap UI/Battle/PausePanel/Resume", "wait 15");
 		Assert.Equal(1f, Time.timeScale);
@@ -35,6 +36,31 @@ public class BattleControlTests
 		Assert.NotNull(GameObject.Find("UI/Map"));
 		Assert.False(Battle.Play.isRunning);
 		Assert.Empty(Battle.StoneMen());
+	}
+
+	// Leaving a fight while its level-2 token and its tutorial run leaves neither to the next fight
+	[Fact]
+	public void AFightLeftMidwayHandsNeitherItsLevelTokenNorItsTutorialToTheNext()
+	{
+		MangoHeroPreference prefer = Battle.Profile(2);
+		prefer.SetPropsIsAvailable("level2", true);
+		prefer.SetPropsCounts("level2", 1);
+		prefer.StoreAll();
+		Game.Data._inGameProps = new[] { "level2", "None", "None" };
+		Game.Fight(2);
+		while (Battle.Play.storyBoard.isOpened)
+		{
+			Game.Do("tap UI/Battle/Story/Board");
+		}
+		Game.Do("wait 1", "tap UI/Battle/Prop1");
+		Assert.True(Battle.Play.isNewUserState);
+		Assert.Equal(2, Battle.Play.defaultHeroLevel);
+		Game.Do("tap UI/Battle/Pause", "tap UI/Battle/PausePanel/Menu", "wait 1");
+		Game.Fight(1);
+		Game.Do("touch 2 2", "touch 4 2");
+		Assert.Equal(new[] { 1, 1 }, new[] { Battle.Hero(2, 2).level, Battle.Hero(4, 2).level });
+		Battle.Until(() => Battle.Play.mangoBox.isOpened, 80);
+		Assert.True(Battle.Play.mangoBox.isOpened);
 	}
 
 	[Fact]

@@ -82,9 +82,9 @@ public class BattleTests
 		Game.Fight(1);
 		Assert.Equal("1-1  容易", Game.Text("UI/Battle/Hud/Stage"));
 		Assert.Equal("10", Game.Text("UI/Battle/Hud/Mango"));
-		Game.Do("touch 2 2", "touch 4 2", "touch 5 2");
+		Game.Do("tap UI/Battle/PriestSlot", "touch 2 2", "touch 4 2", "touch 5 2");
 		Assert.Equal("0", Game.Text("UI/Battle/Hud/Mango"));
-		Assert.Equal(2, Battle.Play.heroCount);
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("fighter").Length);
 		Game.Do("wait 80");
 		Assert.True(Battle.Play.mangoBox.isOpened);
 		Game.Do("tap UI/Battle/MangoBox");

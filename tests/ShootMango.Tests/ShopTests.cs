@@ -145,9 +145,9 @@ public class ShopTests
 		Game.Do("tap UI/Title/Start", "wait 1", "tap UI/Map/Store", "wait 1", "tap UI/Store/BuyA", "wait 2");
 		Assert.Equal(0, Game.Data.mangoCount);
 		GameObject store = GameObject.Find("UI/Store");
-		Game.Find<ZFB>("UI/Store").Alipay("1");
-		store.SendMessage("OnApplicationPause", false);
-		Game.Do("wait 1");
+		string alipay = MenuTests.Output(() => Game.Do("alipay 1", "away", "wait 1"));
+		Assert.Contains("platform: open web browser 1024x600 " + LocalWebServices.Start() + "service/webservice.php?GID=1&UID=" + ZFB.userName + "&IID=1", alipay);
+		Assert.Contains("order server: /CheckOrder.php?GID=1&UID=" + ZFB.userName, alipay);
 		Assert.Equal(0, Game.Data.mangoCount);
 		Assert.Equal("Y", PlayerPrefs.GetString("B"));
 		Assert.Null(GameObject.Find("UI/Store/Bought"));

@@ -252,6 +252,8 @@ public class OnPlayData : MonoBehaviour {
 		levelStartTime = Time.time;
 
 		isRunning = false;						//游戏开始时不运行
+		isNewUserState = false;
+		newUserModelShow.CloseShow();
 
 		bigBossLevel = 0;
 		bigBossEnterPos = 0;
@@ -1094,6 +1096,9 @@ public class OnPlayData : MonoBehaviour {
 
 		usedGameData.SetBackgroundMusicByMenu();
 
+		if (IsInvoking("RestoreDefaultLevel")) {
+			RestoreDefaultLevel();
+		}
 		//暂停计时器
 		CancelInvoke();
 		Time.timeScale = 1;
