@@ -42,11 +42,7 @@ public class BattleControlTests
 	[Fact]
 	public void AFightLeftMidwayHandsNeitherItsLevelTokenNorItsTutorialToTheNext()
 	{
-		MangoHeroPreference prefer = Battle.Profile(2);
-		prefer.SetPropsIsAvailable("level2", true);
-		prefer.SetPropsCounts("level2", 1);
-		prefer.StoreAll();
-		Game.Data._inGameProps = new[] { "level2", "None", "None" };
+		Battle.Props(Battle.Profile(2), 1, "level2");
 		Game.Fight(2);
 		while (Battle.Play.storyBoard.isOpened)
 		{

@@ -8,14 +8,7 @@ public class BattlePropTests
 	// A replay of the stage with the three props in the battle's slots, `count` of each in the profile
 	static void FightWith(int stage, int count, params string[] props)
 	{
-		MangoHeroPreference prefer = Battle.Profile(stage + 1);
-		foreach (string prop in props)
-		{
-			prefer.SetPropsIsAvailable(prop, true);
-			prefer.SetPropsCounts(prop, count);
-		}
-		prefer.StoreAll();
-		Game.Data._inGameProps = props;
+		Battle.Props(Battle.Profile(stage + 1), count, props);
 		Game.Fight(stage);
 	}
 

@@ -23,6 +23,18 @@ public static class Battle
 		return prefer;
 	}
 
+	// Props opened in the profile, `count` of each, and put into the battle's prop slots (the rest "None")
+	public static void Props(MangoHeroPreference prefer, int count, params string[] props)
+	{
+		foreach (string prop in props)
+		{
+			prefer.SetPropsIsAvailable(prop, true);
+			prefer.SetPropsCounts(prop, count);
+		}
+		prefer.StoreAll();
+		Game.Data._inGameProps = props.Concat(new[] { "None", "None" }).Take(3).ToArray();
+	}
+
 	public static GameHero Hero(int col, int row)
 	{
 		GameObject h = Play.GetHeroInArry(new Vector2(col, row));
@@ -173,11 +185,7 @@ public class BattleTests
 	[Fact]
 	public void StoneMenOfLevel2LeaveBarriersThatBlockACellUntilTheShovel()
 	{
-		MangoHeroPreference prefer = Battle.Profile(10);
-		prefer.SetPropsIsAvailable("shovel", true);
-		prefer.SetPropsCounts("shovel", 1);
-		prefer.StoreAll();
-		Game.Data._inGameProps = new[] { "shovel", "None", "None" };
+		Battle.Props(Battle.Profile(10), 1, "shovel");
 		Game.Fight(9);
 		Game.Do("touch 3 1", "touch 3 2", "touch 3 3");
 		Battle.Until(() => GameObject.FindGameObjectsWithTag("barrier").Length > 0, 60);
@@ -196,14 +204,7 @@ public class BattleTests
 	[Fact]
 	public void TheBigBossEndsStage15FightsAndBlowsUpBeforeTheWin()
 	{
-		MangoHeroPreference prefer = Battle.Profile(16);
-		foreach (string prop in new[] { "mangoFall", "level3" })
-		{
-			prefer.SetPropsIsAvailable(prop, true);
-			prefer.SetPropsCounts(prop, 1);
-		}
-		prefer.StoreAll();
-		Game.Data._inGameProps = new[] { "mangoFall", "level3", "None" };
+		Battle.Props(Battle.Profile(16), 1, "mangoFall", "level3");
 		Game.Fight(15);
 		Game.Do("tap UI/Battle/Prop1", "tap UI/Battle/Prop2");
 		for (int col = 1; col <= 6; col++)
