@@ -44,7 +44,7 @@ namespace UnityEngine
 		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
 
 		public static void RegisterLevel(int index, Action build) { levels[index] = build; }
-		public static void Quit() { PlayerLoop.DestroyAllNow(); }
+		public static void Quit() { PlayerLoop.DestroyAllNow(); PlayerPrefs.Save(); }
 
 		public static void LoadLevel(int index)
 		{
