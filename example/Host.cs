@@ -6,13 +6,12 @@ using UnityEngine;
 
 public static class Host
 {
-	public const int HeroLayer = 0, HeroCollidLayer = 1, UILayer = 5, BossLayer = 8, ShotLayer = 9, BarrierLayer = 10;
+	public const int HeroLayer = 11, UILayer = 5, BossLayer = 8, ShotLayer = 9, BarrierLayer = 10;
 
 	// prefsPath: the save file (null: memory only, for tests)
 	public static void Setup(string prefsPath)
 	{
-		LayerMask.SetLayerName(HeroLayer, "Default");
-		LayerMask.SetLayerName(HeroCollidLayer, "Hero_collid");		// NormalBoss passes this index as a mask: 1 = layer 0
+		LayerMask.SetLayerName(HeroLayer, "Hero_collid");		// the heroes' layer, that NormalBoss's ray looks for
 		LayerMask.SetLayerName(UILayer, "UI");
 		LayerMask.SetLayerName(BossLayer, "Boss");
 		LayerMask.SetLayerName(ShotLayer, "HeroSent");
@@ -77,7 +76,7 @@ public static class Host
 				Tap(line.Trim().Substring(3).Trim());
 				break;
 			case "touch":
-				Touch(GameScene.touchBoard.gameObject, int.Parse(w[1]), int.Parse(w[2]), int.Parse(w[1]), int.Parse(w[2]));
+				Touch(GameScene.touchBoard.gameObject, int.Parse(w[1]), int.Parse(w[2]), int.Parse(w[w.Length > 4 ? 3 : 1]), int.Parse(w[w.Length > 4 ? 4 : 2]));
 				break;
 			case "drag":
 				GameObject hero = GameScene.onPlay.GetHeroInArry(new Vector2(int.Parse(w[1]), int.Parse(w[2])));
@@ -89,7 +88,7 @@ public static class Host
 				Touch(hero, int.Parse(w[1]), int.Parse(w[2]), int.Parse(w[3]), int.Parse(w[4]));
 				break;
 			default:
-				Console.WriteLine("commands: tap PATH | touch COL ROW | drag COL ROW COL ROW | swipe DX | alipay PACK | away | wait SECONDS | key escape | quit");
+				Console.WriteLine("commands: tap PATH | touch COL ROW [COL ROW] | drag COL ROW COL ROW | swipe DX | alipay PACK | away | wait SECONDS | key escape | quit");
 				return true;
 		}
 		PlayerLoop.Run(0);

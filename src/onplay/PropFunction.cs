@@ -212,6 +212,7 @@ public class PropFunction : MonoBehaviour {
 		usedOnPlayData.PlaySound(useProp);
 	
 		Time.timeScale=0.01f;
+		propButton.collider.enabled=false;		//慢动作期间不能再次点击
 		
 		usedOnPlayData.quakeScript.OpenPanel();
 		
@@ -237,6 +238,7 @@ public class PropFunction : MonoBehaviour {
 		usedOnPlayData.PlaySound(useProp);
 		
 		Time.timeScale=0.01f;
+		propButton.collider.enabled=false;		//慢动作期间不能再次点击
 		
 		usedOnPlayData.lightingScript.OpenPanel();
 		
@@ -263,6 +265,7 @@ public class PropFunction : MonoBehaviour {
 		usedOnPlayData.PlaySound(useProp);
 		
 		Time.timeScale=0.01f;
+		propButton.collider.enabled=false;		//慢动作期间不能再次点击
 		
 		usedOnPlayData.snowScript.OpenPanel();
 		

@@ -59,6 +59,20 @@ public class BattleControlTests
 		Assert.True(Battle.Play.mangoBox.isOpened);
 	}
 
+	// Playing again while the big boss is announced leaves its coming to the old fight
+	[Fact]
+	public void PlayingAgainWhileTheBigBossIsAnnouncedSendsNoBigBossIntoTheNewFight()
+	{
+		Battle.Props(Battle.Profile(16), 1, "mangoFall", "level3");
+		Game.Fight(15);
+		Game.Do("tap UI/Battle/Prop1", "tap UI/Battle/Prop2");
+		Battle.Fill();
+		Battle.Until(() => Game.Text("UI/Battle/Hud/Wave") == "8/8", 200);
+		Game.Do("wait 1", "tap UI/Battle/Pause", "tap UI/Battle/PausePanel/Again", "wait 6");
+		Assert.Equal("1/8", Game.Text("UI/Battle/Hud/Wave"));
+		Assert.Equal(0, Battle.Play.bigBoss.usedCount);
+	}
+
 	[Fact]
 	public void TheBattleLoadsItsTexturesAndUnloadsTheMenusAndTheMenuTheOtherWayRound()
 	{

@@ -21,7 +21,7 @@ public class BattlePropTests
 	public void LightningBlizzardAndQuakeStrikeTheStoneMenThatHaveSetOff()
 	{
 		FightWith(12, 1, "lighting", "snow", "quake");
-		Game.Do("wait 12", "tap UI/Battle/Prop1", "wait 3");
+		Game.Do("wait 12", "tap UI/Battle/Prop1", "tap UI/Battle/Prop1", "wait 3");
 		Assert.Equal(3, Battle.Play.killedBossCount);
 		Assert.Equal(0, PlayerPrefs.GetInt("proplightingCounts"));
 
@@ -38,6 +38,17 @@ public class BattlePropTests
 		float[] before = Xs(men);
 		Game.Do("tap UI/Battle/Prop3", "wait 3");
 		Assert.All(men.Zip(before), m => Assert.True(m.First.transform.localPosition.x < m.Second));
+		Assert.Equal(0, PlayerPrefs.GetInt("propquakeCounts"));
+	}
+
+	// A quake on stone-men that the lightning has just felled ends with them, and its effects go back
+	[Fact]
+	public void AQuakeRightAfterTheLightningEndsCleanly()
+	{
+		FightWith(12, 1, "lighting", "quake", "None");
+		Game.Do("wait 12", "tap UI/Battle/Prop1", "tap UI/Battle/Prop2", "wait 3");
+		Assert.Equal(3, Battle.Play.killedBossCount);
+		Assert.Equal(0, Battle.Play.quakePool.usedCount);
 		Assert.Equal(0, PlayerPrefs.GetInt("propquakeCounts"));
 	}
 

@@ -21,8 +21,10 @@ public class BattleStoryTests
 		Game.Fight(1);
 		TalkContent talk = Battle.Play.talkContent;
 		ReadStory(talk.level_1);
-		Game.Do("wait 10", "touch 4 2", "touch 3 2");
+		Game.Do("wait 10", "touch 4 2", "touch 3 2", "touch 2 2 3 2");
 		Assert.Equal(0, Battle.Play.heroCount);
+		Assert.Equal(0, Battle.Play.fighterPool.usedCount);
+		Assert.False(GameScene.touchBoard.WillPlaceHero.gameObject.activeSelf);
 		Assert.All(Battle.StoneMen(), b => Assert.True(b.transform.localPosition.x < -470));
 		Game.Do("touch 2 2", "wait 1", "touch 3 2", "touch 4 2", "wait 1");
 		Assert.NotNull(Battle.Hero(4, 2));

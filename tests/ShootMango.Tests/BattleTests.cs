@@ -75,6 +75,18 @@ public static class Battle
 		}
 	}
 
+	// A fighter on every cell of the board, column 1 to 6, while the mangos last
+	public static void Fill()
+	{
+		for (int col = 1; col <= 6; col++)
+		{
+			for (int row = 0; row <= 4; row++)
+			{
+				Game.Do("touch " + col + " " + row);
+			}
+		}
+	}
+
 	// Waits a second at a time until the condition holds (at most `seconds`)
 	public static void Until(System.Func<bool> condition, int seconds)
 	{
@@ -158,6 +170,49 @@ public class BattleTests
 		Assert.Equal(3, Battle.Play.heroCount);
 	}
 
+	// Heroes that fall within the same moment each take their own death effect back to the pool
+	[Fact]
+	public void HeroesThatFallTogetherEachHideTheirOwnDeathEffect()
+	{
+		Battle.Profile(2);
+		Game.Fight(1);
+		Game.Do("touch 2 2", "touch 4 2");
+		Battle.Hero(2, 2).SubBlood(1000);
+		Game.Do("wait 0.3");
+		Battle.Hero(4, 2).SubBlood(1000);
+		Assert.Equal(2, Battle.Play.heroDeadPool.usedCount);
+		Game.Do("wait 0.4");
+		Assert.Equal(1, Battle.Play.heroDeadPool.usedCount);
+		Game.Do("wait 0.3");
+		Assert.Equal(0, Battle.Play.heroDeadPool.usedCount);
+		Assert.Equal(2, Battle.Play.killedHeroCount);
+	}
+
+	// A level-5 stone-man's leap lands on any hero in its row, the nearest one too
+	[Fact]
+	public void ALevel5StoneMansLeapCanLandOnEachHeroInItsRow()
+	{
+		Battle.Profile(2);
+		Game.Fight(1);
+		Game.Do("touch 5 2", "touch 6 2");
+		GameHero[] heroes = { Battle.Hero(5, 2), Battle.Hero(6, 2) };
+		NormalBoss boss = Battle.Play.normalBoss.GetObject().GetComponent<NormalBoss>();
+		boss.CreatNormalBoss(5, 2);
+		HashSet<GameHero> hit = new HashSet<GameHero>();
+		for (int i = 0; i < 4; i++)
+		{
+			float[] blood = heroes.Select(h => h.blood).ToArray();
+			boss.DoSkill(null);
+			Game.Do("wait 1.5");
+			hit.UnionWith(heroes.Where((h, n) => h.blood < blood[n]));
+			foreach (GameHero h in heroes)
+			{
+				h.AddBlood(h.maxBlood);		// healed, so that both stand through every leap
+			}
+		}
+		Assert.Equal(2, hit.Count);
+	}
+
 	[Fact]
 	public void MageShotsKillAStoneManAlone()
 	{
@@ -207,13 +262,7 @@ public class BattleTests
 		Battle.Props(Battle.Profile(16), 1, "mangoFall", "level3");
 		Game.Fight(15);
 		Game.Do("tap UI/Battle/Prop1", "tap UI/Battle/Prop2");
-		for (int col = 1; col <= 6; col++)
-		{
-			for (int row = 0; row <= 4; row++)
-			{
-				Game.Do("touch " + col + " " + row);
-			}
-		}
+		Battle.Fill();
 		Assert.Equal(30, Battle.Play.heroCount);
 		Battle.Until(() => Battle.Play.bigBoss.usedCount > 0, 200);
 		Assert.Equal("8/8", Game.Text("UI/Battle/Hud/Wave"));

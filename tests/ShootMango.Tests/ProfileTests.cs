@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -45,11 +46,15 @@ public class ProfileTests
 		prefer.SetLevelGiftTime("glacier", gift.ToString());
 		prefer.SetHeroAvailable("rabbi", true);
 		prefer.SetHeroMaxLevel("rabbi", 5);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");		// the phone's language changes between the runs
 		prefer.StoreAll();
 
 		MangoHeroPreference read = new MangoHeroPreference();
 		Assert.False(read.isFirstRun());
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		read.RefreshAll();
+		CultureInfo.CurrentCulture = culture;
 		Assert.Equal(77, read.mango);
 		Assert.Equal(2, read.availableHeroSlot);
 		Assert.Equal(3, read.availablePropSlot);

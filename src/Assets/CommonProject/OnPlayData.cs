@@ -135,6 +135,7 @@ public class OnPlayData : MonoBehaviour {
 	}
 	public HeroSelect_HeroSlot.heroSlotState selectHero = HeroSelect_HeroSlot.heroSlotState.BLANK;//当前选择的英雄
 	[HideInInspector] private GameObject deadEffectObj;
+	private Queue<GameObject> deadEffectObjs = new Queue<GameObject>();	//等待回收的死亡特效，按先后顺序
 	//--------------------------英雄库存芒果数量计算-----------
 	public bool isCoastHero {
 		get {
@@ -932,6 +933,7 @@ public class OnPlayData : MonoBehaviour {
 		//制作死亡动画特效
 		if (isHeroDead) {
 			deadEffectObj = heroDeadPool.GetObject();
+			deadEffectObjs.Enqueue(deadEffectObj);
 			deadEffectObj.SetActive(true);
 			deadEffectObj.transform.localPosition = new Vector3(-331 + 100 * _inArryPos.x, -238 + 90 * _inArryPos.y, -22);
 			deadEffectObj.GetComponent<SpriteTweenEffect>().PlayEffect();
@@ -941,6 +943,7 @@ public class OnPlayData : MonoBehaviour {
 	}
 
 	private void HideHeroDeadEffect () {
+		deadEffectObj = deadEffectObjs.Dequeue();
 		if (deadEffectObj != null) {
 			heroDeadPool.DelObject(deadEffectObj);
 		}
@@ -979,6 +982,11 @@ public class OnPlayData : MonoBehaviour {
 
 	//重新开始
 	private void ResetGame () {
+		if (IsInvoking("RestoreDefaultLevel")) {
+			RestoreDefaultLevel();
+		}
+		CancelInvoke();			//上一局的计时调用不带入新的一局
+		deadEffectObjs.Clear();
 
 		if (storyBoard.isOpened) {
 			storyBoard.ClearCloseStory();
@@ -1096,9 +1104,6 @@ public class OnPlayData : MonoBehaviour {
 
 		usedGameData.SetBackgroundMusicByMenu();
 
-		if (IsInvoking("RestoreDefaultLevel")) {
-			RestoreDefaultLevel();
-		}
 		//暂停计时器
 		CancelInvoke();
 		Time.timeScale = 1;

@@ -32,7 +32,7 @@ public class AniSpriteSeq
 		}
 		if (isPingpong && sequence.Count > 2)
 		{
-			for (int j = sequence.Count - 1; j > 0; j--)
+			for (int j = sequence.Count - 2; j > 0; j--)
 			{
 				sequence.Add(sequence[j]);
 			}

@@ -17,7 +17,7 @@ public class RandomInCricle : MonoBehaviour {
     }
 
 	void RandMove(){
-        target.localPosition =  mPos + new Vector3(Random.Range(-radius / 2, radius / 2), Random.Range(-radius / 2, radius / 2), target.localPosition.z);
+        target.localPosition =  mPos + new Vector3(Random.Range(-radius / 2, radius / 2), Random.Range(-radius / 2, radius / 2), 0);
 	}
 
 	public void EndMove(){

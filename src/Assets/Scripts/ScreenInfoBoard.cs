@@ -20,6 +20,7 @@ public class ScreenInfoBoard : MonoBehaviour
         gameObject.SetActive(true);
         boardTween.Reset();
         boardTween.Play(true);
+        CancelInvoke("CloseInfoBoard");
         Invoke("CloseInfoBoard", 1.5f);
     }
 
@@ -29,6 +30,7 @@ public class ScreenInfoBoard : MonoBehaviour
         gameObject.SetActive(true);
         boardTween.Reset();
         boardTween.Play(true);
+        CancelInvoke("CloseInfoBoard");
         Invoke("CloseInfoBoard", showTime);
     }
 

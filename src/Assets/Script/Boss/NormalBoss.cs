@@ -357,7 +357,7 @@ public class NormalBoss : GameCharacter
                     }
                     break;
                 case 5:         
-                    if (pos.x < 6)
+                    if (pos.x < 6 && usedOnPlayData.OnPlayBarrierArray.posData[(int)pos.x + 1, (int)pos.y] == 0)
                     {
                         GameObject obj = barrierPool[level - 2].GetObject();
                         obj.GetComponent<BarrierScript>().InitalizeBarrier(new Vector2(pos.x + 1, pos.y));
@@ -523,7 +523,7 @@ public class NormalBoss : GameCharacter
                 List<GameObject> att5Hero = usedOnPlayData.Get3x3ArrayHero(new Vector2(transform.localPosition.x, transform.localPosition.y), true);
                 if (att5Hero != null)
                 {
-                    skillAttackHero = att5Hero[Random.Range(0, att5Hero.Count - 1)];
+                    skillAttackHero = att5Hero[Random.Range(0, att5Hero.Count)];
                     if (skillAttackHero.GetComponent<GameHero>() != null)
                     {
                         skillAttack.gameObject.SetActive(true);                     
@@ -538,7 +538,7 @@ public class NormalBoss : GameCharacter
                 List<GameObject> att6Hero = usedOnPlayData.Get3x3ArrayHero(new Vector2(transform.localPosition.x, transform.localPosition.y), true);
                 if (att6Hero != null)
                 {
-                    skillAttackHero = att6Hero[Random.Range(0, att6Hero.Count - 1)];
+                    skillAttackHero = att6Hero[Random.Range(0, att6Hero.Count)];
                     if (skillAttackHero.GetComponent<GameHero>() != null)
                     {
                        
@@ -615,10 +615,11 @@ public class NormalBoss : GameCharacter
     void DelQuake()
     {
         isQuake = false;
-        if (quakeEffectObj.activeSelf)
+        if (quakeEffectObj != null && quakeEffectObj.activeSelf)
         {
             usedOnPlayData.quakePool.DelObject(quakeEffectObj);
         }
+        quakeEffectObj = null;
     }
 
     // Ice
@@ -651,7 +652,7 @@ public class NormalBoss : GameCharacter
         if (collider != null)
         {
             Vector3 startPos = new Vector3 (collider.bounds.center.x + collider.bounds.size.x / 2, collider.bounds.center.y , -2);
-            if (!Physics.Raycast(startPos, Vector3.forward, 4, LayerMask.NameToLayer("Hero_collid")))
+            if (!Physics.Raycast(startPos, Vector3.forward, 4, 1 << LayerMask.NameToLayer("Hero_collid")))
             {
                 if (aniPlay != null)
                 {

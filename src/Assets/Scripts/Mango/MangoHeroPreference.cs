@@ -411,7 +411,7 @@ public class MangoHeroPreference
             {
                 if (l.levelName == _levelName)
                 {
-                    l.giftTime = System.DateTime.Parse(_giftTime);
+                    l.giftTime = System.DateTime.Parse(_giftTime, System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -665,7 +665,7 @@ public class MangoHeroPreference
         PlayerPrefs.SetInt(header + _levelName + "IsAvailable", GetLevelIsAvailable(_levelName) ? 1 : 0);
         PlayerPrefs.SetInt(header + _levelName + "Stars", GetLevelStars(_levelName));
         PlayerPrefs.SetInt(header + _levelName + "LevelCount", GetAvailableLevels(_levelName));
-        PlayerPrefs.SetString(header + _levelName + "GiftTime", GetNextLevelGiftTime(_levelName).ToString());
+        PlayerPrefs.SetString(header + _levelName + "GiftTime", GetNextLevelGiftTime(_levelName).ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
     #endregion
 

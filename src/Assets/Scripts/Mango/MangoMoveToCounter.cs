@@ -7,13 +7,18 @@ public class MangoMoveToCounter : MonoBehaviour {
 
     public void StartMove()
     {
-        TweenPosition tween = gameObject.AddComponent<TweenPosition>();
+        TweenPosition tween = gameObject.GetComponent<TweenPosition>();
+        if (tween == null)
+        {
+            tween = gameObject.AddComponent<TweenPosition>();
+        }
         tween.from = gameObject.transform.localPosition;
         mangoPos = tween.from;
         tween.to = targetTransform.localPosition;
         tween.duration = Vector3.Distance(tween.from, tween.to) / 1200.0f;
         tween.eventReceiver = gameObject;
         tween.callWhenFinished = "HideObj";
+        tween.Reset();
         tween.Play(true);
     }
 

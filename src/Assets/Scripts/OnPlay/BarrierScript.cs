@@ -44,6 +44,7 @@ public class BarrierScript : MonoBehaviour {
             if (Time.time - startTime > liveTime)
             {
                 DestoryBarrier();
+                return;
             }
             effectOddTime -= Time.deltaTime;
             switch (barrierIndex)

@@ -32,7 +32,7 @@ public class ActiveMangoReward : MonoBehaviour {
 	void Awake(){
 		isRunMango = false;
 		isTreeCanGetting = false;
-		DateTime.SpecifyKind(gettingNeedsTime, DateTimeKind.Utc);
+		gettingNeedsTime = DateTime.SpecifyKind(gettingNeedsTime, DateTimeKind.Utc);
 		switch (_selectLevelName) {
 			case SelectedLevelName.grassland:
 				levelGiftLag = usedGameData._grasslandGiftLag;
@@ -107,7 +107,7 @@ public class ActiveMangoReward : MonoBehaviour {
 	private void OnGetMangos(){
 		//Reset next getting time.
 		DateTime nextGettingTime = GameData.currentTime().AddHours(levelGiftLag);
-		usedGameData.mangoHeroPrefer.SetLevelGiftTime(_thisLevelName,nextGettingTime.ToString());
+		usedGameData.mangoHeroPrefer.SetLevelGiftTime(_thisLevelName,nextGettingTime.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		usedGameData.mangoHeroPrefer.StoreLevels();
 		gettingNeedsTime = usedGameData.mangoHeroPrefer.GetNextLevelGiftTime(_thisLevelName);
 
@@ -122,7 +122,7 @@ public class ActiveMangoReward : MonoBehaviour {
 	}
 	
 	private void ShowAddMango(){
-		usedGameData.mangoHeroPrefer.mango += levelGiftCounts/30;
+		usedGameData.mangoHeroPrefer.mango += levelGiftCounts * (addMangoTimes + 1) / 30 - levelGiftCounts * addMangoTimes / 30;
 		ShowMangoCountLabel();
 		addMangoTimes ++;
 		if(addMangoTimes % 2 == 0){

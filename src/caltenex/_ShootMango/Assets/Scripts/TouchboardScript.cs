@@ -35,7 +35,7 @@ public class TouchboardScript : MonoBehaviour {
 		Vector2 currentTouchPos = UICamera.currentTouch.pos;
 		if(usedOnPlayData.isNewUserState)
 		{
-			if(!enableTouch.Contains(currentTouchPos))
+			if(_isPress && !enableTouch.Contains(currentTouchPos))	//只限制按下，已按下的松开照常处理
 			{
 				return;
 			}
@@ -54,6 +54,7 @@ public class TouchboardScript : MonoBehaviour {
 			case PosArray.PosType.STONEMAN:
 				if(_isPress)
 				{
+					UnvaliableCursor.gameObject.SetActive(true);
 					SetStatusPos (UnvaliableCursor,(int)_pressedInArray.x,(int)_pressedInArray.y);
 				}
 				else
@@ -163,19 +164,19 @@ public class TouchboardScript : MonoBehaviour {
 			int sxHight = (int)_inArrayVaule.x + 1;
 			if(sxHight > 6)
 			{
-				sxHight = 6;
+				sxHight = 7;
 			}
 			int syLow =(int) _inArrayVaule.y - 1;
 			if(syLow < 0)
 			{
-				syLow = 0;
+				syLow = -1;
 			}
 			int syHight = (int)_inArrayVaule.y + 1;
 			if(syHight > 4)
 			{
-				syHight = 4;
+				syHight = 5;
 			}
-			for(int _x = sxLow;_x > 0;_x--)
+			for(int _x = sxLow;_x >= 0;_x--)
 			{
 				SetStatusPos(StatusCover[sIndex++],_x,(int)_inArrayVaule.y);
 			}
@@ -199,17 +200,17 @@ public class TouchboardScript : MonoBehaviour {
 			int axHight = (int)_inArrayVaule.x + 1;
 			if(axHight > 6)
 			{
-				axHight = 6;
+				axHight = 7;
 			}
 			int ayLow =(int) _inArrayVaule.y - 1;
 			if(ayLow < 0)
 			{
-				ayLow = 0;
+				ayLow = -1;
 			}
 			int ayHight = (int)_inArrayVaule.y + 1;
 			if(ayHight > 4)
 			{
-				ayHight = 4;
+				ayHight = 5;
 			}
 			for(int _x = axLow;_x >= 0;_x--)
 			{
@@ -230,6 +231,10 @@ public class TouchboardScript : MonoBehaviour {
 			break;
 		case "blackCoat":
 			int xLow = (int)_inArrayVaule.x - 2;
+			if(xLow < 0)
+			{
+				xLow = 0;
+			}
 			int xHight = (int)_inArrayVaule.x + 1;
 			if(xHight > 6)
 			{

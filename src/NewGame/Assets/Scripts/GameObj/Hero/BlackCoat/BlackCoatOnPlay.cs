@@ -7,8 +7,13 @@ public class BlackCoatOnPlay : GameHero {																										// 黑衣服�
 	public EffectAnimationControl heroSkillPlay;																								// 英雄技能动画播放
 	
 	private GameObject beCuredObj;																												// 记录被治疗的对象
-	private float _rateWith = Screen.width / 1024.0f;
-	private float _rateHeight = Screen.height / 600.0f;
+	private float _rateWith;
+	private float _rateHeight;
+	
+	void Awake () {																																// 屏幕比例在Awake中读取，构造时不可读屏幕
+		_rateWith = Screen.width / 1024.0f;
+		_rateHeight = Screen.height / 600.0f;
+	}
 	
 	public override void CreatHero (int _inLevel, Vector2 _pos)																					// 创建英雄
 	{

@@ -5,8 +5,13 @@ public class RabbiOnPlay : GameHero {																											// 大妈英雄�
 	private float heroNextSkillTime;
 	public GameObjectPool attackPool;																											// 攻击以及技能对象池
 	public GameObjectPool skillPool;
-	private float _rateWith = Screen.width / 1024.0f;
-	private float _rateHeight = Screen.height / 600.0f;
+	private float _rateWith;
+	private float _rateHeight;
+	
+	void Awake () {																																// 屏幕比例在Awake中读取，构造时不可读屏幕
+		_rateWith = Screen.width / 1024.0f;
+		_rateHeight = Screen.height / 600.0f;
+	}
 	
 	public override void CreatHero (int _inLevel, Vector2 _pos)																					// 创建英雄
 	{
