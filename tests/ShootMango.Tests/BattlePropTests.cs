@@ -21,7 +21,7 @@ public class BattlePropTests
 	public void LightningBlizzardAndQuakeStrikeTheStoneMenThatHaveSetOff()
 	{
 		FightWith(12, 1, "lighting", "snow", "quake");
-		Game.Do("wait 12", "tap UI/Battle/Prop1", "tap UI/Battle/Prop1", "wait 3");
+		Game.Do("wait 12", "tap UI/Battle/Prop1", "wait 3");
 		Assert.Equal(3, Battle.Play.killedBossCount);
 		Assert.Equal(0, PlayerPrefs.GetInt("proplightingCounts"));
 

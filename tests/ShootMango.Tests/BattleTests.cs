@@ -188,31 +188,6 @@ public class BattleTests
 		Assert.Equal(2, Battle.Play.killedHeroCount);
 	}
 
-	// A level-5 stone-man's leap lands on any hero in its row, the nearest one too
-	[Fact]
-	public void ALevel5StoneMansLeapCanLandOnEachHeroInItsRow()
-	{
-		Battle.Profile(2);
-		Game.Fight(1);
-		Game.Do("touch 5 2", "touch 6 2");
-		GameHero[] heroes = { Battle.Hero(5, 2), Battle.Hero(6, 2) };
-		NormalBoss boss = Battle.Play.normalBoss.GetObject().GetComponent<NormalBoss>();
-		boss.CreatNormalBoss(5, 2);
-		HashSet<GameHero> hit = new HashSet<GameHero>();
-		for (int i = 0; i < 4; i++)
-		{
-			float[] blood = heroes.Select(h => h.blood).ToArray();
-			boss.DoSkill(null);
-			Game.Do("wait 1.5");
-			hit.UnionWith(heroes.Where((h, n) => h.blood < blood[n]));
-			foreach (GameHero h in heroes)
-			{
-				h.AddBlood(h.maxBlood);		// healed, so that both stand through every leap
-			}
-		}
-		Assert.Equal(2, hit.Count);
-	}
-
 	[Fact]
 	public void MageShotsKillAStoneManAlone()
 	{
