@@ -968,8 +968,7 @@ public class OnPlayData : MonoBehaviour {
 			for (int y = 0; y < 5; y++) {
 				if (inSceneHeroArray[x, y] == null) { continue; }
 				if (inSceneHeroArray[x, y].tag == _tga) {
-					int tempLetel = 0;
-					tempLetel = inSceneHeroArray[x, y].GetComponent<GameHero>().level;
+					int tempLetel = inSceneHeroArray[x, y].GetComponent<GameHero>().level;
 					if (tempLetel == _heroLevel) {
 						_tempGameObjectList.Add(inSceneHeroArray[x, y]);
 					}

@@ -17,16 +17,13 @@ public class AniSpriteSeq
 		if (_mSprite != null)
 		{
 			List<UIAtlas.Sprite> list = _mSprite.spriteList;
-			int i = 0;
-			int count = list.Count;
-			while (i < count)
+			for (int i = 0; i < list.Count; i++)
 			{
 				UIAtlas.Sprite spriteData = list[i];
 				if (string.IsNullOrEmpty(sequencePrefix) || spriteData.name.StartsWith(sequencePrefix))
 				{
 					sequence.Add(spriteData.name);
 				}
-				i++;
 			}
 			sequence.Sort();
 		}

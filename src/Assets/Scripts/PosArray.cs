@@ -27,8 +27,8 @@ public class PosArray
 
 	public void Prepare()
 	{
-		_rateWidth = (float)Screen.width / 1024f;
-		_rateHeight = (float)Screen.height / 600f;
+		_rateWidth = Screen.width / 1024f;
+		_rateHeight = Screen.height / 600f;
 		OffsetX = 132f * _rateWidth;
 		OffSetY = 26f * _rateHeight;
 		GridWidth = 100f * _rateWidth;

@@ -1,10 +1,8 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class ShareToWeixin : MonoBehaviour
 {
 
-	static Dictionary<string, int> dict;
 	public System.Action<string, string, string, byte[]> SendImageMessage;
 	public OnPlayData usedOnPlayData;
 
@@ -16,28 +14,16 @@ public class ShareToWeixin : MonoBehaviour
 		string description = string.Empty;
 
 		if (isBig) {
-			string level = usedOnPlayData.usedGameData._currentLevel;
-			if (level != null) {
-				if (dict == null) {
-					dict = new Dictionary<string, int> (3);
-					dict.Add ("grassland", 0);
-					dict.Add ("glacier", 1);
-					dict.Add ("forest", 2);
-				}
-				int value;
-				if (dict.TryGetValue (level, out value)) {
-					switch (value) {
-					case 0:
-						description = "林茵草原";  
-						break;
-					case 1:
-						description = "宝石冰川";  
-						break;
-					case 2:
-						description = "玛沙森林";  
-						break;
-					}
-				}
+			switch (usedOnPlayData.usedGameData._currentLevel) {
+			case "grassland":
+				description = "林茵草原";  
+				break;
+			case "glacier":
+				description = "宝石冰川";  
+				break;
+			case "forest":
+				description = "玛沙森林";  
+				break;
 			}
 			title = "我在用手机玩《芒果英雄》，我运用聪明智慧轻松完成了" + description + "！玩芒果英雄，我为自己带盐~";
 		} else {

@@ -54,11 +54,9 @@ public class SmallGameSelect_starSet : MonoBehaviour
 			usedGameData._currentUsedDifficult = thisButtonLevel;
 			GameObject[] gameObjects = GameObject.FindGameObjectsWithTag("SmallGameSelect");
 			smallGamePreparePanel.LevelPrepareInfo();
-			GameObject[] array = gameObjects;
-			for (int i = 0; i < array.Length; i++)
+			foreach (GameObject smallGameButton in gameObjects)
 			{
-				GameObject gameObject = array[i];
-				gameObject.GetComponent<SmallGameSelect>().RefreshSprite();
+				smallGameButton.GetComponent<SmallGameSelect>().RefreshSprite();
 			}
 		}
 		else

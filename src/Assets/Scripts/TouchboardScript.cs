@@ -151,7 +151,6 @@ public class TouchboardScript : MonoBehaviour {
 	//Carful the Stonman's location type
 	public void ShowStatusRange(string _heroName,Vector2 _inArrayPos,bool _isUnavailable,bool isFadeShow)
 	{
-		Vector2 _inArrayVaule = _inArrayPos;
 		HideStatusRange(_heroName,false);
 		if(isFadeShow)
 		{
@@ -160,92 +159,92 @@ public class TouchboardScript : MonoBehaviour {
 		switch(_heroName)
 		{
 		case "fighter":
-			int sxLow = (int)_inArrayVaule.x - 2;
-			int sxHight = (int)_inArrayVaule.x + 1;
+			int sxLow = (int)_inArrayPos.x - 2;
+			int sxHight = (int)_inArrayPos.x + 1;
 			if(sxHight > 6)
 			{
 				sxHight = 7;
 			}
-			int syLow =(int) _inArrayVaule.y - 1;
+			int syLow =(int) _inArrayPos.y - 1;
 			if(syLow < 0)
 			{
 				syLow = -1;
 			}
-			int syHight = (int)_inArrayVaule.y + 1;
+			int syHight = (int)_inArrayPos.y + 1;
 			if(syHight > 4)
 			{
 				syHight = 5;
 			}
 			for(int _x = sxLow;_x >= 0;_x--)
 			{
-				SetStatusPos(StatusCover[sIndex++],_x,(int)_inArrayVaule.y);
+				SetStatusPos(StatusCover[sIndex++],_x,(int)_inArrayPos.y);
 			}
 			for(int _x = sxHight;_x < 7;_x++)
 			{
-				SetStatusPos(StatusCover[sIndex++],_x,(int)_inArrayVaule.y);
+				SetStatusPos(StatusCover[sIndex++],_x,(int)_inArrayPos.y);
 			}
 			for(int _y = syLow;_y >= 0;_y--)
 			{
-				SetStatusPos(StatusCover[sIndex++],(int)_inArrayVaule.x,_y);
+				SetStatusPos(StatusCover[sIndex++],(int)_inArrayPos.x,_y);
 			}
 			for(int _y = syHight;_y < 5;_y++)
 			{
-				SetStatusPos(StatusCover[sIndex++],(int)_inArrayVaule.x,_y);
+				SetStatusPos(StatusCover[sIndex++],(int)_inArrayPos.x,_y);
 			}
 
-			SetStatusPos(StatusAttack[0],(int)_inArrayVaule.x - 1,(int)_inArrayVaule.y);
+			SetStatusPos(StatusAttack[0],(int)_inArrayPos.x - 1,(int)_inArrayPos.y);
 			break;
 		case "rabbi":
-			int axLow = (int)_inArrayVaule.x - 1;
-			int axHight = (int)_inArrayVaule.x + 1;
+			int axLow = (int)_inArrayPos.x - 1;
+			int axHight = (int)_inArrayPos.x + 1;
 			if(axHight > 6)
 			{
 				axHight = 7;
 			}
-			int ayLow =(int) _inArrayVaule.y - 1;
+			int ayLow =(int) _inArrayPos.y - 1;
 			if(ayLow < 0)
 			{
 				ayLow = -1;
 			}
-			int ayHight = (int)_inArrayVaule.y + 1;
+			int ayHight = (int)_inArrayPos.y + 1;
 			if(ayHight > 4)
 			{
 				ayHight = 5;
 			}
 			for(int _x = axLow;_x >= 0;_x--)
 			{
-				SetStatusPos(StatusAttack[aIndex++],_x,(int)_inArrayVaule.y);
+				SetStatusPos(StatusAttack[aIndex++],_x,(int)_inArrayPos.y);
 			}
 			for(int _x = axHight;_x < 7;_x++)
 			{
-				SetStatusPos(StatusCover[sIndex++],_x,(int)_inArrayVaule.y);
+				SetStatusPos(StatusCover[sIndex++],_x,(int)_inArrayPos.y);
 			}
 			for(int _y = ayLow;_y >= 0;_y--)
 			{
-				SetStatusPos(StatusCover[sIndex++],(int)_inArrayVaule.x,_y);
+				SetStatusPos(StatusCover[sIndex++],(int)_inArrayPos.x,_y);
 			}
 			for(int _y = ayHight;_y < 5;_y++)
 			{
-				SetStatusPos(StatusCover[sIndex++],(int)_inArrayVaule.x,_y);
+				SetStatusPos(StatusCover[sIndex++],(int)_inArrayPos.x,_y);
 			}
 			break;
 		case "blackCoat":
-			int xLow = (int)_inArrayVaule.x - 2;
+			int xLow = (int)_inArrayPos.x - 2;
 			if(xLow < 0)
 			{
 				xLow = 0;
 			}
-			int xHight = (int)_inArrayVaule.x + 1;
+			int xHight = (int)_inArrayPos.x + 1;
 			if(xHight > 6)
 			{
 				xHight = 6;
 			}
-			int yLow =(int) _inArrayVaule.y - 1;
+			int yLow =(int) _inArrayPos.y - 1;
 			if(yLow < 0)
 			{
 				yLow = 0;
 			}
-			int yHight = (int)_inArrayVaule.y + 1;
+			int yHight = (int)_inArrayPos.y + 1;
 			if(yHight > 4)
 			{
 				yHight = 4;
@@ -255,7 +254,7 @@ public class TouchboardScript : MonoBehaviour {
 			{
 				for(int _y = yLow; _y <= yHight; _y++)
 				{
-					if(_x == (int)_inArrayVaule.x && _y == (int)_inArrayVaule.y)
+					if(_x == (int)_inArrayPos.x && _y == (int)_inArrayPos.y)
 					{
 						continue;
 					}
@@ -268,12 +267,12 @@ public class TouchboardScript : MonoBehaviour {
 		if(_isUnavailable)
 		{
 			UnvaliableCursor.gameObject.SetActive(true);
-			SetStatusPos(UnvaliableCursor,(int)_inArrayVaule.x,(int)_inArrayVaule.y);
+			SetStatusPos(UnvaliableCursor,(int)_inArrayPos.x,(int)_inArrayPos.y);
 		}
 		else
 		{
 			locater.SetActive(true);
-			SetStatusPos(locater.transform,(int)_inArrayVaule.x,(int)_inArrayVaule.y);
+			SetStatusPos(locater.transform,(int)_inArrayPos.x,(int)_inArrayPos.y);
 		}
 	}
 

@@ -9,8 +9,7 @@ public class StoreTweenControl : MonoBehaviour
 	public void ResetTween()
 	{
 		GetComponent<EscapeSet>().SetMethod();
-		TweenPosition[] array = tweenList;
-		foreach (TweenPosition tweenPosition in array)
+		foreach (TweenPosition tweenPosition in tweenList)
 		{
 			tweenPosition.enabled = false;
 			tweenPosition.transform.localPosition = tweenPosition.from;

@@ -65,7 +65,7 @@ public class NormalBoss : GameCharacter
     {
         level = _Level;
         InitalizeBossValue();
-        bossBody = (GameObject)poolManger.GetOjbect(level);
+        bossBody = poolManger.GetOjbect(level);
         aniPlay = bossBody.GetComponent<ControlAniPlay>();
 		aniPlay.ReSet();
         isReady = false;
@@ -410,7 +410,7 @@ public class NormalBoss : GameCharacter
         }
 
 
-        if ((gameObject.tag == "Stoneman"))
+        if (gameObject.tag == "Stoneman")
         {
             usedOnPlayData.normalBoss.DelObject(gameObject);
         }
@@ -601,14 +601,11 @@ public class NormalBoss : GameCharacter
         }
         if (isReadyOver)
         {
-            if (isReadyOver)
-            {
-                quakeEffectObj = usedOnPlayData.quakePool.GetObject();
-                quakeEffectObj.transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, -150);
-                quakeEffectObj.GetComponent<QuakeEffect>().OpenEffect();
-                isQuake = true;
-                Invoke("DelQuake", 1f);
-            }
+            quakeEffectObj = usedOnPlayData.quakePool.GetObject();
+            quakeEffectObj.transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, -150);
+            quakeEffectObj.GetComponent<QuakeEffect>().OpenEffect();
+            isQuake = true;
+            Invoke("DelQuake", 1f);
         }
     }
 

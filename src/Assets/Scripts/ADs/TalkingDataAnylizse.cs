@@ -4,8 +4,7 @@ public class TalkingDataAnylizse : MonoBehaviour
 {
 	private void Start()
 	{
-		string ChannelId = string.Empty;
-		ChannelId = "ChinaMobile";
+		string ChannelId = "ChinaMobile";
 		TalkingDataGA.OnStart("YOUR_TALKINGDATA_APP_ID", ChannelId);
 		TDGAAccount account = TDGAAccount.SetAccount(TalkingDataGA.GetDeviceId());
 		account.SetAccountType(AccountType.ANONYMOUS);

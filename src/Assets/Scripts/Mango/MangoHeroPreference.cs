@@ -100,8 +100,7 @@ public class MangoHeroPreference
 
         foreach (string l in standardLevels)
         {
-            System.DateTime dt = new System.DateTime();
-            dt = GameData.currentTime();
+            System.DateTime dt = GameData.currentTime();
             if (l == "grassland")
             {
                 dt = dt.AddHours(4);
@@ -348,7 +347,7 @@ public class MangoHeroPreference
 
     public int GetLevelStars(string _levelName)
     {
-        return Mathf.FloorToInt((GetAvailableLevels(_levelName) - 1) / (float)20) + 1;
+        return Mathf.FloorToInt((GetAvailableLevels(_levelName) - 1) / 20f) + 1;
     }
 
     public bool GetLevelIsAvailable(string _levelName)

@@ -13,7 +13,7 @@ public class PrepareFight : MonoBehaviour {
 
     void swichPanel()
     {
-        base.GetComponent<UIPanelBotton>().SwithcPanelLaterShowPanel("PrepareProcess");
+        GetComponent<UIPanelBotton>().SwithcPanelLaterShowPanel("PrepareProcess");
     }
 
 }
