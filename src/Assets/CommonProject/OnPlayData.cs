@@ -451,9 +451,9 @@ public class OnPlayData : MonoBehaviour {
 											usedGameData.mangoHeroPrefer.SetPropsCounts("shovel", 1);
 											usedGameData.mangoHeroPrefer.StoreSingleProp("shovel");
 											//添加道具按钮开始
-											for (int num = 0; num < 3; num++) {
-												if (usedGameData._inGameProps[num] == "None") {
-													usedGameData._inGameProps[num] = "shovel";
+											for (int propSeri = 0; propSeri < 3; propSeri++) {
+												if (usedGameData._inGameProps[propSeri] == "None") {
+													usedGameData._inGameProps[propSeri] = "shovel";
 													RefreshPropButtons();
 													break;
 												}
@@ -471,9 +471,9 @@ public class OnPlayData : MonoBehaviour {
 											usedGameData.mangoHeroPrefer.SetPropsCounts("snow", 1);
 											usedGameData.mangoHeroPrefer.StoreSingleProp("snow");
 											//添加道具按钮开始
-											for (int numaa = 0; numaa < 3; numaa++) {
-												if (usedGameData._inGameProps[numaa] == "None") {
-													usedGameData._inGameProps[numaa] = "snow";
+											for (int propSeri = 0; propSeri < 3; propSeri++) {
+												if (usedGameData._inGameProps[propSeri] == "None") {
+													usedGameData._inGameProps[propSeri] = "snow";
 													RefreshPropButtons();
 													break;
 												}
@@ -507,9 +507,9 @@ public class OnPlayData : MonoBehaviour {
 											usedGameData.mangoHeroPrefer.SetPropsCounts("mangoFall", 1);
 											usedGameData.mangoHeroPrefer.StoreSingleProp("mangoFall");
 											//添加道具按钮开始
-											for (int num1 = 0; num1 < 3; num1++) {
-												if (usedGameData._inGameProps[num1] == "None") {
-													usedGameData._inGameProps[num1] = "mangoFall";
+											for (int propSeri = 0; propSeri < 3; propSeri++) {
+												if (usedGameData._inGameProps[propSeri] == "None") {
+													usedGameData._inGameProps[propSeri] = "mangoFall";
 													RefreshPropButtons();
 													break;
 												}
@@ -536,9 +536,9 @@ public class OnPlayData : MonoBehaviour {
 											usedGameData.mangoHeroPrefer.SetPropsCounts("quake", 1);
 											usedGameData.mangoHeroPrefer.StoreSingleProp("quake");
 											//添加道具按钮开始
-											for (int num2 = 0; num2 < 3; num2++) {
-												if (usedGameData._inGameProps[num2] == "None") {
-													usedGameData._inGameProps[num2] = "quake";
+											for (int propSeri = 0; propSeri < 3; propSeri++) {
+												if (usedGameData._inGameProps[propSeri] == "None") {
+													usedGameData._inGameProps[propSeri] = "quake";
 													RefreshPropButtons();
 													break;
 												}
@@ -565,9 +565,9 @@ public class OnPlayData : MonoBehaviour {
 											usedGameData.mangoHeroPrefer.SetPropsCounts("level2", 1);
 											usedGameData.mangoHeroPrefer.StoreSingleProp("level2");
 											//添加道具按钮开始
-											for (int num3 = 0; num3 < 3; num3++) {
-												if (usedGameData._inGameProps[num3] == "None") {
-													usedGameData._inGameProps[num3] = "level2";
+											for (int propSeri = 0; propSeri < 3; propSeri++) {
+												if (usedGameData._inGameProps[propSeri] == "None") {
+													usedGameData._inGameProps[propSeri] = "level2";
 													RefreshPropButtons();
 													break;
 												}
@@ -639,9 +639,9 @@ public class OnPlayData : MonoBehaviour {
 											usedGameData.mangoHeroPrefer.SetPropsCounts("secret", 1);
 											usedGameData.mangoHeroPrefer.StoreSingleProp("secret");
 											//添加道具按钮开始
-											for (int num4 = 0; num4 < 3; num4++) {
-												if (usedGameData._inGameProps[num4] == "None") {
-													usedGameData._inGameProps[num4] = "secret";
+											for (int propSeri = 0; propSeri < 3; propSeri++) {
+												if (usedGameData._inGameProps[propSeri] == "None") {
+													usedGameData._inGameProps[propSeri] = "secret";
 													RefreshPropButtons();
 													break;
 												}
@@ -669,9 +669,9 @@ public class OnPlayData : MonoBehaviour {
 											usedGameData.mangoHeroPrefer.SetPropsCounts("level3", 1);
 											usedGameData.mangoHeroPrefer.StoreSingleProp("level3");
 											//添加道具按钮开始
-											for (int num5 = 0; num5 < 3; num5++) {
-												if (usedGameData._inGameProps[num5] == "None") {
-													usedGameData._inGameProps[num5] = "level3";
+											for (int propSeri = 0; propSeri < 3; propSeri++) {
+												if (usedGameData._inGameProps[propSeri] == "None") {
+													usedGameData._inGameProps[propSeri] = "level3";
 													RefreshPropButtons();
 													break;
 												}
@@ -698,9 +698,9 @@ public class OnPlayData : MonoBehaviour {
 											usedGameData.mangoHeroPrefer.SetPropsCounts("bellow", 1);
 											usedGameData.mangoHeroPrefer.StoreSingleProp("bellow");
 											//添加道具按钮开始
-											for (int num6 = 0; num6 < 3; num6++) {
-												if (usedGameData._inGameProps[num6] == "None") {
-													usedGameData._inGameProps[num6] = "bellow";
+											for (int propSeri = 0; propSeri < 3; propSeri++) {
+												if (usedGameData._inGameProps[propSeri] == "None") {
+													usedGameData._inGameProps[propSeri] = "bellow";
 													RefreshPropButtons();
 													break;
 												}
@@ -1210,8 +1210,8 @@ public class OnPlayData : MonoBehaviour {
 		List<int> pathsList = new List<int>();
 		//------路径源数组
 		if (pathsList.Count < 1) {
-			for (int num = 0; num < currentStageData.pathNum; num ++) {
-				pathsList.Add(num);
+			for (int path = 0; path < currentStageData.pathNum; path ++) {
+				pathsList.Add(path);
 			}
 		}
 
@@ -1241,8 +1241,8 @@ public class OnPlayData : MonoBehaviour {
 			//重复路径源数组
 
 			if (pathsList.Count < 1) {
-				for (int dd = 0; dd < currentStageData.pathNum; dd ++) {
-					pathsList.Add(dd);
+				for (int path = 0; path < currentStageData.pathNum; path ++) {
+					pathsList.Add(path);
 				}
 			}
 			int tempSerial = Random.Range(0, pathsList.Count);
@@ -1669,46 +1669,46 @@ public class OnPlayData : MonoBehaviour {
 	}
 	//神秘物品随机生成Hero
 	public void RunSecret () {
-		GameObjectPool secretPool = null;
+		GameObjectPool secretHeroPool = null;
 		PosArray.PosType secretPosType = PosArray.PosType.BLANK;
-		int ran;
+		int secretHeroLevel;
 
 		Vector2 useArea;
 		List<Vector2> areaList = new List<Vector2> ();
 
 		switch (Random.Range(0, 3)) {
 			case 0:
-				secretPool = fighterPool;
+				secretHeroPool = fighterPool;
 				secretPosType = PosArray.PosType.FIGHTER;
 				break;
 			case 1:
-				secretPool = rabbiPool;
+				secretHeroPool = rabbiPool;
 				secretPosType = PosArray.PosType.RABBI;
 				break;
 			case 2:
-				secretPool = blackCoatPool;
+				secretHeroPool = blackCoatPool;
 				secretPosType = PosArray.PosType.BLACKCOAT;
 				break;
 		}
-		ran = Random.Range(1, 7);
-		int a = 0;
-		int b = 0;
+		secretHeroLevel = Random.Range(1, 7);
+		int firstPathRow = 0;
+		int endPathRow = 0;
 		switch (currentStageData.pathNum) {
 			case 1:
-				a = 2;
-				b = 3;
+				firstPathRow = 2;
+				endPathRow = 3;
 				break;
 			case 3:
-				a = 1;
-				b = 4;
+				firstPathRow = 1;
+				endPathRow = 4;
 				break;
 			case 5:
-				a = 0;
-				b = 5;
+				firstPathRow = 0;
+				endPathRow = 5;
 				break;
 		}
 		for (int j = 1; j < 7; j ++) {
-			for (int k = a; k < b; k ++) {
+			for (int k = firstPathRow; k < endPathRow; k ++) {
 				if (inSceneHeroArray[j, k] == null) {
 				 	areaList.Add(new Vector2(j, k));
 				}
@@ -1718,8 +1718,8 @@ public class OnPlayData : MonoBehaviour {
 		if (areaList.Count < 1) {return;}		//如果不足则退出
 		useArea = areaList[Random.Range(0, areaList.Count)];		//取一个随机位置生成新的英雄
 
-		GameObject _tempObj = secretPool.GetObject();
-		_tempObj.GetComponent<GameHero>().CreatHero(ran, useArea);
+		GameObject _tempObj = secretHeroPool.GetObject();
+		_tempObj.GetComponent<GameHero>().CreatHero(secretHeroLevel, useArea);
 		OnPlayPosArray.SetAreaType(useArea, secretPosType);
 		inSceneHeroArray[(int)useArea.x, (int)useArea.y] = _tempObj;
 		//TweenPosition 播放

@@ -163,7 +163,7 @@ public class HeroSelect_HeroStoreSlot : MonoBehaviour {
 	//在NGUI中 当按下这个控件的时候是响应对应的机制，其代码如下
 	void OnThisClick()
 	{
-		bool flag = false;		//flag值用于判断队列是否有空位
+		bool hasBlankSlot = false;		//用于判断队列是否有空位
 		switch(this.thisSlotState)
 		{
 		case heroStoreSlotState.DISABLE:
@@ -200,13 +200,13 @@ public class HeroSelect_HeroStoreSlot : MonoBehaviour {
 					if(slot.thisSlot == HeroSelect_HeroSlot.heroSlotState.BLANK)
 					{
 						slot.UseThisSlot(HeroSelect_HeroSlot.heroSlotState.FIGHTER);
-						flag = true;
+						hasBlankSlot = true;
 						break;
 					}
 					
 				}
 			}
-			if(flag)
+			if(hasBlankSlot)
 			{
 				this.thisSpriteState = heroSpriteState.GREY_SELECT;
 				this.RefreshSprite();
@@ -225,13 +225,13 @@ public class HeroSelect_HeroStoreSlot : MonoBehaviour {
 					if(slot.thisSlot == HeroSelect_HeroSlot.heroSlotState.BLANK)
 					{
 						slot.UseThisSlot(HeroSelect_HeroSlot.heroSlotState.RABBI);
-						flag = true;
+						hasBlankSlot = true;
 						break;
 					}
 					
 				}
 			}
-			if(flag)
+			if(hasBlankSlot)
 			{
 				this.thisSpriteState = heroSpriteState.GREY_SELECT;
 				this.RefreshSprite();
@@ -250,13 +250,13 @@ public class HeroSelect_HeroStoreSlot : MonoBehaviour {
 					if(slot.thisSlot == HeroSelect_HeroSlot.heroSlotState.BLANK)
 					{
 						slot.UseThisSlot(HeroSelect_HeroSlot.heroSlotState.BLACKCOAT);
-						flag = true;
+						hasBlankSlot = true;
 						break;
 					}
 					
 				}
 			}
-			if(flag)
+			if(hasBlankSlot)
 			{
 				this.thisSpriteState = heroSpriteState.GREY_SELECT;
 				this.RefreshSprite();

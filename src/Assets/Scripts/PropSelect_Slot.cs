@@ -119,15 +119,15 @@ public class PropSelect_Slot : MonoBehaviour {
 				NGUITools.PlaySound(cancelSelectHeroPropSound);
 			}
 			GameObject[] _PropStoreSlotObjs = GameObject.FindGameObjectsWithTag("PropStoreSlot");
-			foreach(GameObject __obj in _PropStoreSlotObjs)
+			foreach(GameObject storeSlotObj in _PropStoreSlotObjs)
 			{
-				PropSelect_Store ___slot = __obj.GetComponent<PropSelect_Store>();
-				if(___slot._thisStoreSlotName == _thisSlotPropName)
+				PropSelect_Store storeSlot = storeSlotObj.GetComponent<PropSelect_Store>();
+				if(storeSlot._thisStoreSlotName == _thisSlotPropName)
 				{
-					 ___slot._thisSpriteState = PropSelect_Store.SlotState.COLOR_SELECT;
-					___slot.DeselectOthers();
-					___slot.SwitchInfoText();
-					___slot.RefreshSprite(false);
+					 storeSlot._thisSpriteState = PropSelect_Store.SlotState.COLOR_SELECT;
+					storeSlot.DeselectOthers();
+					storeSlot.SwitchInfoText();
+					storeSlot.RefreshSprite(false);
 					break;
 				}
 			}

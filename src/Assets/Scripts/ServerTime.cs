@@ -27,11 +27,11 @@ public class ServerTime : MonoBehaviour {
 	public void SplitString(WWW www){
 		Debug.Log(www.text);
 		
-		string[] temp = www.text.Split(';');
-		for(int i = 0;i < temp.Length;i++)
+		string[] fields = www.text.Split(';');
+		for(int i = 0;i < fields.Length;i++)
 		{
-			string[] temp2 = temp[i].Split('=');
-			foreach (string _thisString in temp2) { 
+			string[] keyAndValue = fields[i].Split('=');
+			foreach (string _thisString in keyAndValue) { 
 				Debug.Log (_thisString);
 			}
 		}

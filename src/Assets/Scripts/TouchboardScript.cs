@@ -44,10 +44,10 @@ public class TouchboardScript : MonoBehaviour {
 		{
 			_pressedInArray = usedOnPlayData.OnPlayPosArray.ConverScreenToArrayPos(new Vector2(currentTouchPos.x,currentTouchPos.y));
 			touchAim = usedOnPlayData.OnPlayPosArray.GetAreaType (new Vector2 (currentTouchPos.x, currentTouchPos.y), true);
-			isBarrier = usedOnPlayData.OnPlayBarrierArray.GetAreaType(new Vector2(currentTouchPos.x,currentTouchPos.y),true);
+			barrierAim = usedOnPlayData.OnPlayBarrierArray.GetAreaType(new Vector2(currentTouchPos.x,currentTouchPos.y),true);
 		}
 		
-		if(isBarrier != PosArray.PosType.STONEMAN)
+		if(barrierAim != PosArray.PosType.STONEMAN)
 		{
 			switch(touchAim)
 			{
@@ -107,7 +107,7 @@ public class TouchboardScript : MonoBehaviour {
 					WillPlaceHero.gameObject.SetActive(false);
 					
 					Vector2 _releaseInArrayPos = usedOnPlayData.OnPlayPosArray.ConverScreenToArrayPos(new Vector2(currentTouchPos.x,currentTouchPos.y));
-					if(_pressedInArray.Equals(_releaseInArrayPos) && isBarrier != PosArray.PosType.STONEMAN) //原地释放
+					if(_pressedInArray.Equals(_releaseInArrayPos) && barrierAim != PosArray.PosType.STONEMAN) //原地释放
 					{
 						usedOnPlayData.AcceptCreatHeroInArry(_tempPreHero,_pressedInArray);
 						_tempPreHero = null;
@@ -370,7 +370,7 @@ public class TouchboardScript : MonoBehaviour {
 		}
 	}
 
-	PosArray.PosType isBarrier;
+	PosArray.PosType barrierAim;
 
 	bool isPressed;
 

@@ -314,12 +314,12 @@ public class NormalBoss : GameCharacter
         {
             return;
         }
-        int num = Random.Range(0,99);
+        int barrierChance = Random.Range(0,99);
         if((int)pos.x < 0 || (int)pos.x > 6 || (int)pos.y < 0 || (int)pos.y > 4 )
         {
             return;
         }
-        if (usedOnPlayData.OnPlayBarrierArray.posData[(int)pos.x,(int)pos.y] == 0 && num < 50)
+        if (usedOnPlayData.OnPlayBarrierArray.posData[(int)pos.x,(int)pos.y] == 0 && barrierChance < 50)
         {
             switch (level)
             {
@@ -328,10 +328,10 @@ public class NormalBoss : GameCharacter
                     {
                         return;
                     }
-                    if (num < 50)//0.5
+                    if (barrierChance < 50)//0.5
                     {
-                        GameObject obj2 = barrierPool[level-2].GetObject();
-                        obj2.GetComponent<BarrierScript>().InitalizeBarrier(pos);
+                        GameObject obj = barrierPool[level-2].GetObject();
+                        obj.GetComponent<BarrierScript>().InitalizeBarrier(pos);
                     }
                     break;
                 case 3:
@@ -339,7 +339,7 @@ public class NormalBoss : GameCharacter
                     {
                         return;
                     }
-                    if (num < 50)//0.5
+                    if (barrierChance < 50)//0.5
                     {
                         GameObject  obj = barrierPool[level-2].GetObject();
                         obj.GetComponent<BarrierScript>().InitalizeBarrier(pos);
@@ -350,10 +350,10 @@ public class NormalBoss : GameCharacter
                     {
                         return;
                     }
-                    if (num < 50)//0.5
+                    if (barrierChance < 50)//0.5
                     {
-                        GameObject obj2 = barrierPool[level-2].GetObject();
-                        obj2.GetComponent<BarrierScript>().InitalizeBarrier(pos);
+                        GameObject obj = barrierPool[level-2].GetObject();
+                        obj.GetComponent<BarrierScript>().InitalizeBarrier(pos);
                     }
                     break;
                 case 5:         
@@ -368,7 +368,7 @@ public class NormalBoss : GameCharacter
                     {
                         return;
                     }
-                    if (num < 100)
+                    if (barrierChance < 100)
                     {
                         GameObject obj = barrierPool[level-2].GetObject();
                         obj.GetComponent<BarrierScript>().InitalizeBarrier(pos);

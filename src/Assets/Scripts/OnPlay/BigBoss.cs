@@ -88,7 +88,7 @@ public class BigBoss :NormalBoss{
         }
     }
 
-    public override void DoSkill(GameObject _targetObj_)
+    public override void DoSkill(GameObject targetObj)
     {
         switch (level)
         {
